@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class ImageInfo {
+	public int tileNumber;
+	public string tileName;
+	public int repeatCount;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class CheatDailyReward : MonoBehaviour
+{
+    public void DoDailyReward() {
+
+    }
+}

@@ -1,0 +1,23 @@
+using GoogleMobileAds;
+using GoogleMobileAds.Api;
+using UnityEngine;
+using UnityEngine.UI;
+using Milenia.GameSparks;
+using DG.Tweening;
+using GameSparks.Core;
+using Newtonsoft.Json;
+using UnityEngine.Analytics;
+
+public class GameMenu : MonoBehaviour
+{
+    void Awake()
+    {
+        transform.FindAnyChild<Button>("SoundSettingsButton").onClick.AddListener(() =>
+        {
+            SoundManager.instance.ShowSoundOptions();
+        });
+    }
+    void Update()
+    {
+    }
+}

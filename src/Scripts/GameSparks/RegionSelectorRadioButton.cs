@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace Milenia.GameSparks {
+    public class RegionSelectorRadioButton : MonoBehaviour {
+        public MyGameSparksUnity regionSettings;
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace GoogleMobileAds.Api
+{
+    using UnityEngine;
+
+    public class AdFailedToLoadEventArgs : EventArgs
+    {
+        public string Message { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+using GameSparks.Core;
+using GameSparks.Api.Responses;
+
+namespace GameSparks.Api.Responses{
+	public class _LeaderboardEntry_HIGH_SCORES_WEEKLY : LeaderboardDataResponse._LeaderboardData
+	{
+		public _LeaderboardEntry_HIGH_SCORES_WEEKLY(GSData data) : base(data){}
+		
+		public long? SCORE{
+			get{return response.GetNumber("SCORE");}
+		}
+		public string GAME_MODE_WEEKLY{
+			get{return response.GetString("GAME_MODE_WEEKLY");}
+		}
+	}
+}
