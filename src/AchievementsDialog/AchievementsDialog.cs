@@ -1,5 +1,4 @@
 using Achievements;
-using Connect4;
 using UnityEngine;
 using UnityEngine.UI;
 

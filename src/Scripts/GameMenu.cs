@@ -3,7 +3,6 @@ using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.UI;
 using Milenia.GameSparks;
-using DG.Tweening;
 using GameSparks.Core;
 using Newtonsoft.Json;
 using UnityEngine.Analytics;

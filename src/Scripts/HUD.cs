@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using DG.Tweening;
 using Milenia.GameSparks;
 using Milenia.Localization;
 using GameSparks.Api.Requests;
@@ -14,7 +13,6 @@ using UnityEngine.EventSystems;
 using GameSparks.Core;
 using Newtonsoft.Json;
 using UnityEngine.Analytics;
-using Facebook.Unity;
 
 public class HUD : MonoBehaviour
 {

@@ -5,6 +5,7 @@ using GameSparks.Core;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
+using Milenia.GameSparks;
 
 namespace Achievements.Creation
 {
@@ -54,8 +55,9 @@ namespace Achievements.Creation
         {
             achIDInput.text = data.GetString("achID");
             achDescriptionInput.text = data.GetString("description");
-            PictureManager.GetDownloadableImage(data.GetString("iconID"), (Sprite spr)=>{
+            PictureManager.GetDownloadableImage("ACHIEVEMENT_ICON_" + data.GetString("iconID"), (Sprite spr)=>{
                 if(spr == null) spr = creator.defaultIcon;
+                spr.name = spr.name.Replace("ACHIEVEMENT_ICON_", string.Empty);
                 iconImage.sprite = spr;
             });
             hiddenToggle.isOn = Convert.ToBoolean(data.GetInt("hidden"));

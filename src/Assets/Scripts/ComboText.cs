@@ -1,5 +1,4 @@
 using TMPro;
-using DG.Tweening;
 using UnityEngine;
 
 public class ComboText : MonoBehaviour

@@ -23,7 +23,7 @@ public class FlagsCollectablesDialog : CollectablesDialog {
         CollectableManager.Collectable flag = CollectableManager.instance.GetCollectable(selectedItem.name);
 
 		if(!bank.CanAfford(CollectableManager.instance.GetCollectableCost(flag))) {
-            MessageDialog.instance.Show(LocalizationManager.GetLocalizedValue("CollectablesDialogNotEnoughScraps"), LocalizationManager.GetLocalizedValue("CollectablesDialogBuyFlag"), null, () => { IAPPromo.ShowPromo("testPromo"); }, titleFontSize: 50);
+            MessageDialog.instance.Show(LocalizationManager.GetLocalizedValue("CollectablesDialogNotEnoughScraps"), LocalizationManager.GetLocalizedValue("CollectablesDialogBuyFlag"), null, () => { IAPPromo.ShowPromo("testPromo"); }, fontSize: 50);
         } else {
 			Analytics.CustomEvent("BuyFlag", new Dictionary<string, object> {
 				{ "Name", flag.name }

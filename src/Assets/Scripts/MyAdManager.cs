@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using FrogJump;
 using UnityEngine.Advertisements;
 using GoogleMobileAds.Api;
 
@@ -18,6 +17,7 @@ public class MyAdManager : AdManager
             AdManager.adsDisabled = Achievements.AchievementsManager.GetAchievement("Ad Free").completed;
             Debug.Log("Ads disabled: " + AdManager.adsDisabled);
         });
+        Init();
     }
 
     public override void Init()

@@ -46,7 +46,7 @@ public class CreateAccountDialog: Singleton<CreateAccountDialog>
     public void CreateAccount()
     {
        
-        if (GameSparksManager.instance.connectionType == GameSparksManager.ConnectionType.device)
+        if (GameSparksManager.instance.connectionType == GameSparksManager.ConnectionType.deviceConnection)
         {
             UpgradeDeviceConnection();
         }

@@ -292,7 +292,7 @@ public abstract class GameManager : MonoBehaviour
 
     public virtual void StartNewGame()
     {
-        CollectableManager.instance.SetAwardChances(maxMoves: 180, awardMoves: 25, scrapMoves: 75, requiredScore: 200, continents: 2, countries: 8);
+        CollectableManager.instance.SetAwardChances(consolationChanceInc: 180, winChanceInc: 25, minScraps: 75, maxScraps: 200, minDye: 2, maxDye: 8);
 
         MyAdManager.ShowInterstitialOrVideo(() => 
         {

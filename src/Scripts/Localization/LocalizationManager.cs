@@ -25,6 +25,7 @@ namespace Milenia.Localization
         static LocalizationManager()
         {
             localizedText = JsonMapper.ToObject<Dictionary<string, string>>(Resources.Load<TextAsset>("LocaleFiles/English").text);
+            LoadLocalizedText(PlayerPrefs.GetString("Language", "English"));
         }
 
         static public void LoadLocalizedText(string language)

@@ -4,6 +4,7 @@ using GameSparks.Core;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
+using Milenia.GameSparks;
 
 namespace Achievements.Creation
 {

@@ -3,6 +3,7 @@ using System.Text;
 using GameSparks.Api.Requests;
 using GameSparks.Core;
 using UnityEngine;
+using Milenia.GameSparks;
 
 namespace Achievements
 {

@@ -58,7 +58,7 @@ public class BuilderGameBlock : Block
         {
             this.transform.GetChild(i).GetComponent<Cube>().Reset();
 
-            this.transform.GetChild(i).GetComponent<Cube>().DoAssembleAnimation(duration: 2f, easetype: GoEaseType.BounceOut);
+            this.transform.GetChild(i).GetComponent<Cube>().DoAssembleAnimation(duration: 2f, easeType: GoEaseType.BounceOut);
         }
 
         StartCoroutine("AddBlocks");
@@ -110,7 +110,7 @@ public class BuilderGameBlock : Block
                 {
                     c.Reset();
 
-                    c.DoAssembleAnimation(duration: 1f, easetype: GoEaseType.BackOut);
+                    c.DoAssembleAnimation(duration: 1f, easeType: GoEaseType.BackOut);
 
                     if (count++ == 12)
                         break;

@@ -1,0 +1,118 @@
+// Stand-in for the Google Mobile Ads plug-in (GoogleMobileAds.Api): an ad service whose ads load at once and close at once.
+using System;
+using System.Collections.Generic;
+
+namespace GoogleMobileAds.Api
+{
+    // Holds OnAdFailedToLoad handlers whatever their argument type (AdFailedToLoadEventArgs is the project's own);
+    // ads here never fail to load, so it is never raised.
+    public sealed class AdFailedHandlers
+    {
+        readonly List<Delegate> handlers = new List<Delegate>();
+
+        public static AdFailedHandlers operator +(AdFailedHandlers h, Delegate handler)
+        {
+            h = h ?? new AdFailedHandlers();
+            h.handlers.Add(handler);
+            return h;
+        }
+
+        public static AdFailedHandlers operator -(AdFailedHandlers h, Delegate handler)
+        {
+            h?.handlers.Remove(handler);
+            return h;
+        }
+    }
+
+    public enum AdPosition { Top, Bottom, TopLeft, TopRight, BottomLeft, BottomRight, Center }
+
+    public class AdSize
+    {
+        public static readonly AdSize SmartBanner = new AdSize();
+    }
+
+    public class AdRequest
+    {
+        public class Builder
+        {
+            public AdRequest Build() => new AdRequest();
+        }
+    }
+
+    public class Reward : EventArgs
+    {
+        public string Type { get; set; }
+        public double Amount { get; set; }
+    }
+
+    public class BannerView
+    {
+        public AdFailedHandlers OnAdFailedToLoad;
+        public event EventHandler<EventArgs> OnAdLoaded;
+        public bool Loaded { get; private set; }
+        public bool Visible { get; private set; }
+
+        public BannerView(string adUnitId, AdSize adSize, AdPosition position) { }
+
+        public void LoadAd(AdRequest request)
+        {
+            Loaded = Visible = true;
+            OnAdLoaded?.Invoke(this, EventArgs.Empty);
+        }
+
+        public void Show() { Visible = Loaded; }
+        public void Hide() { Visible = false; }
+        public void Destroy() { Loaded = Visible = false; }
+    }
+
+    public class InterstitialAd
+    {
+        public AdFailedHandlers OnAdFailedToLoad;
+        public event EventHandler<EventArgs> OnAdLoaded, OnAdClosed;
+        bool loaded;
+
+        public InterstitialAd(string adUnitId) { }
+
+        public void LoadAd(AdRequest request)
+        {
+            loaded = true;
+            OnAdLoaded?.Invoke(this, EventArgs.Empty);
+        }
+
+        public bool IsLoaded() => loaded;
+
+        public void Show()
+        {
+            if (!loaded) return;
+            loaded = false;
+            OnAdClosed?.Invoke(this, EventArgs.Empty);
+        }
+
+        public void Destroy() { loaded = false; }
+    }
+
+    public class RewardBasedVideoAd
+    {
+        public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
+        public AdFailedHandlers OnAdFailedToLoad;
+        public event EventHandler<EventArgs> OnAdLoaded, OnAdClosed;
+        public event EventHandler<Reward> OnAdRewarded;
+        bool loaded;
+
+        public void LoadAd(AdRequest request, string adUnitId)
+        {
+            loaded = true;
+            OnAdLoaded?.Invoke(this, EventArgs.Empty);
+        }
+
+        public bool IsLoaded() => loaded;
+
+        public void Show()
+        {
+            if (!loaded) return;
+            loaded = false;
+            OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
+            OnAdClosed?.Invoke(this, EventArgs.Empty);
+        }
+    }
+}

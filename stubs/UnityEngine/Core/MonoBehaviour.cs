@@ -1,0 +1,141 @@
+// Stand-in for the Unity engine (UnityEngine): MonoBehaviour, coroutines, Invoke and yield instructions.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool awoken, started, onEnabled;
+        internal readonly List<Coroutine> coroutines = new List<Coroutine>();
+        internal readonly List<Invocation> invokes = new List<Invocation>();
+        public bool useGUILayout { get; set; }
+
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            if (routine == null) return null;
+            if (go == null || !go.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+                return null;
+            }
+            var c = new Coroutine { owner = this, root = routine };
+            c.stack.Push(routine);
+            coroutines.Add(c);
+            Engine.Advance(c);
+            return c;
+        }
+        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
+        public Coroutine StartCoroutine(string methodName, object value)
+        {
+            var r = Engine.Call(this, methodName, value) as IEnumerator;
+            var c = StartCoroutine(r);
+            if (c != null) c.method = methodName;
+            return c;
+        }
+        public void StopCoroutine(IEnumerator routine) { foreach (var c in coroutines.ToArray()) if (c.root == routine) c.Stop(); }
+        public void StopCoroutine(Coroutine routine) { routine?.Stop(); }
+        public void StopCoroutine(string methodName) { foreach (var c in coroutines.ToArray()) if (c.method == methodName) c.Stop(); }
+        public void StopAllCoroutines() { foreach (var c in coroutines.ToArray()) c.Stop(); }
+
+        public void Invoke(string methodName, float time) { invokes.Add(new Invocation { method = methodName, at = Time.timeAsDouble + time, rate = -1 }); }
+        public void InvokeRepeating(string methodName, float time, float repeatRate)
+        {
+            invokes.Add(new Invocation { method = methodName, at = Time.timeAsDouble + time, rate = repeatRate });
+        }
+        public void CancelInvoke() { invokes.Clear(); }
+        public void CancelInvoke(string methodName) { invokes.RemoveAll(i => i.method == methodName); }
+        public bool IsInvoking() { return invokes.Count > 0; }
+        public bool IsInvoking(string methodName) { return invokes.Exists(i => i.method == methodName); }
+
+        public static void print(object message) { Debug.Log(message); }
+    }
+
+    internal sealed class Invocation { public string method; public double at; public float rate; }
+
+    public class YieldInstruction { }
+
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal MonoBehaviour owner;
+        internal IEnumerator root;
+        internal string method;
+        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal bool done;
+        internal object waiting;
+        internal int frame;
+        internal double until;
+        internal void Stop() { done = true; owner.coroutines.Remove(this); }
+    }
+
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal float seconds;
+        public WaitForSeconds(float seconds) { this.seconds = seconds; }
+    }
+
+    public sealed class WaitForEndOfFrame : YieldInstruction { }
+    public sealed class WaitForFixedUpdate : YieldInstruction { }
+
+    public abstract class CustomYieldInstruction : IEnumerator
+    {
+        public abstract bool keepWaiting { get; }
+        public object Current { get { return null; } }
+        public bool MoveNext() { return keepWaiting; }
+        public virtual void Reset() { }
+    }
+
+    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
+    {
+        readonly double end;
+        public WaitForSecondsRealtime(float time) { end = Time.realtimeSinceStartupAsDouble + time; }
+        public override bool keepWaiting { get { return Time.realtimeSinceStartupAsDouble + 1e-6 < end; } }
+    }
+
+    public sealed class WaitUntil : CustomYieldInstruction
+    {
+        readonly Func<bool> predicate;
+        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
+        public override bool keepWaiting { get { return !predicate(); } }
+    }
+
+    public sealed class WaitWhile : CustomYieldInstruction
+    {
+        readonly Func<bool> predicate;
+        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
+        public override bool keepWaiting { get { return predicate(); } }
+    }
+
+    public class AsyncOperation : YieldInstruction
+    {
+        internal Action work;
+        internal int readyFrame;
+        bool finished;
+        Action<AsyncOperation> onDone;
+        public bool isDone { get { return finished; } }
+        public float progress { get { return finished ? 1f : 0f; } }
+        public bool allowSceneActivation { get; set; } = true;
+        public int priority { get; set; }
+        public event Action<AsyncOperation> completed
+        {
+            add { if (finished) value(this); else onDone += value; }
+            remove { onDone -= value; }
+        }
+        internal AsyncOperation Schedule(Action work)
+        {
+            this.work = work;
+            readyFrame = Time.frameCount + 1;
+            Engine.operations.Add(this);
+            return this;
+        }
+        internal bool TryFinish()
+        {
+            if (Time.frameCount < readyFrame || !allowSceneActivation) return false;
+            try { work?.Invoke(); } catch (Exception e) { Debug.LogException(e); }
+            finished = true;
+            onDone?.Invoke(this);
+            return true;
+        }
+    }
+}
