@@ -162,7 +162,8 @@ static class Build
         return i;
     }
 
-    public static TMP_InputField Input(string name, Transform parent)
+    // (The field shows its own text; the placeholder is kept for the callers' readability.)
+    public static TMP_InputField Input(string name, Transform parent, string placeholder = "")
     {
         var go = Obj(name, parent, true, true);
         go.AddComponent<Image>();

@@ -121,8 +121,7 @@ static class MainScene
 
         Completed(h);
         Awards(h);
-        var bank = Bank(h);
-        Collectables(h, bank);
+        Collectables(h);
         MiniGame(h);
         LeaderBoard(h);
         var scraps = ScrapsAwarded(h);
@@ -169,8 +168,7 @@ static class MainScene
 
         RegionSelector(root("RegionSelectorCanvas", true), regions);
         AchievementsDialog(root("AchievementsCanvas", true));
-        AchievementsManager(root("AchievementsManager", true));
-        DebugCanvas(mainMenu.transform, ads);
+        DebugCanvas(mainMenu.transform, ads, AchievementsManager(root("AchievementsManager", true)));
     }
 
     // Every region reaches the same game (its key and secret); the development settings use the preview server.
@@ -304,10 +302,11 @@ static class MainScene
         return Set(Add<Bank>(go), "scrapsText", TMP("ScrapsCountText", go.transform), "dyeText", TMP("DyeCountText", go.transform));
     }
 
-    static void Collectables(Transform h, Bank bank)
+    static void Collectables(Transform h)
     {
         var go = Dialog("FlagsCollectablesDialog", h, "CollectablesDialogTitle");
         var c = go.transform;
+        var bank = Bank(c);
         var dialog = Add<FlagsCollectablesDialog>(go);
         var grid = Obj("Grid", c, true, true);
         Add<GridLayoutGroup>(grid);
@@ -334,7 +333,7 @@ static class MainScene
             texts.Add(TMP("FlagInfo" + part + "Text", f));
         }
         B("BuyButton", f, dialog.OnBuyButtonClicked, "Buy");
-        B("MoreInfoButton", f, window.OnMoreInfoButtonClicked, "CollectablesDialogMoreInfo");
+        Button("MoreInfoButton", f, window.OnMoreInfoButtonClicked, "More info");
         B("FlagInfoCloseButton", f, window.Hide, "Close");
 
         var more = Dialog("FlagInfoDialog", h, null, false);
@@ -494,7 +493,7 @@ static class MainScene
         Set(dialog, "achievementEntryPrefab", entry, "content", content);
     }
 
-    static void AchievementsManager(GameObject go)
+    static GameObject AchievementsManager(GameObject go)
     {
         Add<Canvas>(go);
         var banner = Obj("AchievementBanner", go.transform, false, true);
@@ -502,14 +501,15 @@ static class MainScene
         Add<TweenDialog>(banner);
         Set(Add<AchievementBanner>(banner), "iconImage", Image("BannerIcon", banner.transform), "achIDText", TMP("BannerAchIDText", banner.transform));
         var manager = Set(Add<Achievements.AchievementsManager>(go), "banner", banner);
-        var debug = Obj("AchievementDebugButtons", go.transform, true, true).transform;
+        var debug = Obj("AchievementDebugButtons", go.transform, false, true).transform;
         Button("Show Banner Button", debug, null, "Show banner");
         Button("Update Ach Button", debug, null, "Update achievement");
         Button("Generate AchIDs Button", debug, manager.GenerateAchIDsClass, "Generate AchIDs");
+        return debug.gameObject;
     }
 
     // The debug log canvas starts hidden; the main menu's DebugToggle shows it (a toggle wired to SetActive).
-    static void DebugCanvas(Transform mainMenu, MyAdManager ads)
+    static void DebugCanvas(Transform mainMenu, MyAdManager ads, GameObject achievementButtons)
     {
         var go = Obj("DebugCanvas", null, false, true);
         Add<Canvas>(go);
@@ -529,7 +529,9 @@ static class MainScene
         Set(Add<AdReady>(Button("ShowUnityAdButton", buttons, ads.ShowUnityAd, "Unity ad").gameObject), "adPlacement", "video");
         Button("ShowPromoButton", buttons, ads.ShowPromo, "Promo");
         TMP("FPSText", Add<FPSCounter>(Obj("FPSCounter", d, true, true)).transform);
-        Wire(Toggle("DebugToggle", mainMenu, null, false, "Debug").onValueChanged, go.SetActive);
+        var toggle = Toggle("DebugToggle", mainMenu, null, false, "Debug");
+        Wire(toggle.onValueChanged, go.SetActive);
+        Wire(toggle.onValueChanged, achievementButtons.SetActive);
     }
 
     static void Cheat(string name, Transform parent, CheatCurrency.CurrencyType type, int amount)

@@ -22,6 +22,7 @@ static class Program
             var path = ReadLine();
             return string.IsNullOrWhiteSpace(path) ? null : path.Trim();
         };
+        Application.logMessageReceived += (message, stack, type) => { if (type == LogType.Exception) Console.Error.WriteLine(stack); };
         MainScene.Register();
         GameScenes.Register();
         LauncherScene.Register();

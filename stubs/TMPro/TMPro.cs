@@ -11,29 +11,24 @@ namespace TMPro
     public struct TMP_LineInfo
     {
         public int firstCharacterIndex;
-        public int lastCharacterIndex;
-        public int characterCount;
     }
 
     // A line per '\n'-separated line of the text.
     public class TMP_TextInfo
     {
-        public int characterCount;
         public int lineCount;
         public TMP_LineInfo[] lineInfo;
 
         internal TMP_TextInfo(string text)
         {
-            characterCount = text.Length;
             var lines = text.Length == 0 ? new string[0] : text.Split('\n');
             lineCount = lines.Length;
             lineInfo = new TMP_LineInfo[Math.Max(1, lineCount)];
             int start = 0;
             for (int i = 0; i < lineCount; i++)
             {
-                int count = lines[i].Length + (i < lineCount - 1 ? 1 : 0);
-                lineInfo[i] = new TMP_LineInfo { firstCharacterIndex = start, characterCount = count, lastCharacterIndex = start + Math.Max(0, count - 1) };
-                start += count;
+                lineInfo[i] = new TMP_LineInfo { firstCharacterIndex = start };
+                start += lines[i].Length + 1;
             }
         }
     }
@@ -112,7 +107,6 @@ namespace TMPro
 
         public OnChangeEvent onValueChanged = new OnChangeEvent();
         public SubmitEvent onEndEdit = new SubmitEvent();
-        public SubmitEvent onSubmit = new SubmitEvent();
 
         public string text
         {
@@ -126,7 +120,7 @@ namespace TMPro
             }
         }
 
-        public string Shows() => isActiveAndEnabled ? text : null;
+        public string Shows() => Graphic.Drawn(this) ? text : null;
     }
 
     public class TMP_Dropdown : Selectable, IShown
@@ -160,7 +154,7 @@ namespace TMPro
             }
         }
 
-        public string Shows() => isActiveAndEnabled && m_Value < options.Count ? options[m_Value].text : null;
+        public string Shows() => Graphic.Drawn(this) && m_Value < options.Count ? options[m_Value].text : null;
     }
 
     public class TMP_SpriteAsset : UnityEngine.Object

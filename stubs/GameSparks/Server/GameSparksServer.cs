@@ -127,7 +127,7 @@ namespace GameSparks.Server
             var messages = new List<JObject>();
             JObject response;
             try { response = Handle(c, type, req, messages); }
-            catch (Fail f) { response = new JObject { ["error"] = f.error }; }
+            catch (Exception e) { response = new JObject { ["error"] = e is Fail ? ((Fail)e).error : new JObject { ["script"] = e.Message } }; }
             response["@class"] = type == "DeviceAuthenticationRequest" ? ".AuthenticationResponse" : "." + type.Replace("Request", "Response");
             response["requestId"] = req["requestId"];
             Save();

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using System.Runtime.Serialization;
 using UnityEngine.Events;
 
 namespace UnityEngine
@@ -45,14 +44,12 @@ namespace UnityEngine
             var go = new GameObject(src.name);
             map[src] = go;
             go.active = src.active;
-            go.tag = src.tag;
-            go.layer = src.layer;
             var s = src.transform;
             if (s is RectTransform sr)
             {
                 go.transform.BecomeRect();
                 var r = (RectTransform)go.transform;
-                r.anchorMin = sr.anchorMin; r.anchorMax = sr.anchorMax; r.pivot = sr.pivot; r.sizeDelta = sr.sizeDelta; r.anchoredPosition3D = sr.anchoredPosition3D;
+                r.anchorMin = sr.anchorMin; r.anchorMax = sr.anchorMax; r.pivot = sr.pivot; r.sizeDelta = sr.sizeDelta; r.anchoredPosition = sr.anchoredPosition; r.z = sr.z;
             }
             else go.transform.localPosition = s.localPosition;
             var t = go.transform;
@@ -78,9 +75,8 @@ namespace UnityEngine
 
         static bool Serialized(FieldInfo f, bool stubType)
         {
-            if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly || f.IsLiteral || typeof(Delegate).IsAssignableFrom(f.FieldType)) return false;
+            if (f.IsDefined(typeof(NonSerializedAttribute)) || f.IsInitOnly || f.IsLiteral || typeof(Delegate).IsAssignableFrom(f.FieldType)) return false;
             if (stubType) return true;
-            if (f.IsDefined(typeof(CompilerGeneratedAttribute))) return false;
             return f.IsPublic || f.IsDefined(typeof(SerializeField));
         }
 

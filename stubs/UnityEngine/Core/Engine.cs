@@ -153,23 +153,22 @@ namespace UnityEngine
             }
         }
 
-        static bool Ready(Coroutine c, bool endOfFrame)
+        static bool Ready(Coroutine c)
         {
             switch (c.waiting)
             {
-                case WaitForEndOfFrame _: return endOfFrame || Time.frameCount > c.frame;
                 case WaitForSeconds _: return Time.frameCount > c.frame && Time.timeAsDouble + 1e-6 >= c.until;
                 case Coroutine o: return o.done;
                 case AsyncOperation op: return op.isDone;
-                default: return !endOfFrame && Time.frameCount > c.frame;
+                default: return Time.frameCount > c.frame;
             }
         }
 
-        static void RunCoroutines(List<MonoBehaviour> mbs, bool endOfFrame)
+        static void RunCoroutines(List<MonoBehaviour> mbs)
         {
             foreach (var mb in mbs)
                 foreach (var c in mb.coroutines.ToArray())
-                    if (!c.done && Ready(c, endOfFrame)) Advance(c);
+                    if (!c.done && Ready(c)) Advance(c);
         }
 
         static List<MonoBehaviour> Behaviours(bool includeInactive)
@@ -181,8 +180,8 @@ namespace UnityEngine
         {
             Time.Advance(1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 60));
             Input.BeginFrame();
-            var actions = posted.ToArray();
-            posted.Clear();
+            Action[] actions;
+            lock (posted) { actions = posted.ToArray(); posted.Clear(); }
             foreach (var a in actions)
             {
                 try { a(); } catch (Exception e) { Debug.LogException(e); }
@@ -199,7 +198,7 @@ namespace UnityEngine
                     if (Call(mb, "Start") is IEnumerator e) mb.StartCoroutine(e);
                 }
             foreach (var mb in mbs) if (mb.onEnabled && mb.started && !mb.destroyed) Call(mb, "Update");
-            RunCoroutines(mbs, false);
+            RunCoroutines(mbs);
             foreach (var mb in Behaviours(true))
                 foreach (var inv in mb.invokes.ToArray())
                 {
@@ -209,7 +208,6 @@ namespace UnityEngine
                     Call(mb, inv.method);
                 }
             foreach (var mb in mbs) if (mb.onEnabled && mb.started && !mb.destroyed) Call(mb, "LateUpdate");
-            RunCoroutines(mbs, true);
             FlushDestroys();
             Input.EndFrame();
         }
@@ -293,7 +291,6 @@ namespace UnityEngine
             finally { Resume(); buildingScene = prev; }
             sd.loaded = true;
             foreach (var r in sd.roots.ToArray()) Refresh(r);
-            SceneManager.RaiseLoaded(sd, mode);
             return sd;
         }
 
@@ -304,7 +301,6 @@ namespace UnityEngine
             sd.loaded = false;
             scenes.Remove(sd);
             if (activeScene == sd) activeScene = scenes.FirstOrDefault();
-            SceneManager.RaiseUnloaded(sd);
         }
 
         internal static void ResetAll()

@@ -29,7 +29,7 @@ namespace UnityEngine
                 Directory.CreateDirectory(dataFolder);
                 return dataFolder;
             }
-            set { dataFolder = value; }
+            set { dataFolder = value; PlayerPrefs.Reload(); }
         }
 
         public static event Action Resetting;
@@ -87,12 +87,7 @@ namespace UnityEngine
         static PointerEventData Pointer(GameObject go, Vector2 pos)
         {
             Input.mousePosition = pos;
-            var hit = new RaycastResult { gameObject = go, screenPosition = pos };
-            return new PointerEventData(EventSystem.current)
-            {
-                position = pos, pressPosition = pos, pointerEnter = go, rawPointerPress = go, pointerCurrentRaycast = hit,
-                pointerPressRaycast = hit, eligibleForClick = true, clickCount = 1, clickTime = Time.unscaledTime
-            };
+            return new PointerEventData(EventSystem.current) { position = pos, pointerEnter = go };
         }
 
         static GameObject Press(GameObject go, PointerEventData ev)
@@ -120,7 +115,6 @@ namespace UnityEngine
             var press = Press(go, ev);
             var drag = ExecuteEvents.GetEventHandler<IDragHandler>(go);
             ev.pointerDrag = drag;
-            ExecuteEvents.Execute<IInitializePotentialDragHandler>(drag, ev, (h, d) => h.OnInitializePotentialDrag((PointerEventData)d));
             Engine.Step();
             for (int i = 0; i < steps; i++)
             {
@@ -131,7 +125,6 @@ namespace UnityEngine
                 ev.pointerEnter = HitTest(ev.position) ?? go;
                 if (i == 0)
                 {
-                    ev.eligibleForClick = false;
                     ev.dragging = true;
                     ExecuteEvents.Execute<IBeginDragHandler>(drag, ev, (h, d) => h.OnBeginDrag((PointerEventData)d));
                 }
@@ -141,7 +134,6 @@ namespace UnityEngine
             }
             ev.delta = Vector2.zero;
             ExecuteEvents.Execute<IPointerUpHandler>(press, ev, (h, d) => h.OnPointerUp((PointerEventData)d));
-            ExecuteEvents.ExecuteHierarchy<IDropHandler>(ev.pointerEnter, ev, (h, d) => h.OnDrop((PointerEventData)d));
             ExecuteEvents.Execute<IEndDragHandler>(drag, ev, (h, d) => h.OnEndDrag((PointerEventData)d));
             ev.dragging = false;
             Panned?.Invoke(Vector2.zero, true);
@@ -152,13 +144,10 @@ namespace UnityEngine
         static GameObject HitTest(Vector2 p)
         {
             GameObject hit = null;
-            var corners = new Vector3[4];
             foreach (var g in Engine.AllObjects(false))
             {
                 if (!(g.transform is RectTransform rt) || !g.components.Any(c => c is IShown && RaycastTarget(c))) continue;
-                rt.GetWorldCorners(corners);
-                float x0 = corners.Min(c => c.x), x1 = corners.Max(c => c.x), y0 = corners.Min(c => c.y), y1 = corners.Max(c => c.y);
-                if (p.x >= x0 && p.x <= x1 && p.y >= y0 && p.y <= y1) hit = g;
+                if (rt.WorldRect().Contains(p)) hit = g;
             }
             return hit;
         }

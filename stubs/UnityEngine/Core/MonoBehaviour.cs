@@ -10,7 +10,6 @@ namespace UnityEngine
         internal bool awoken, started, onEnabled;
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal readonly List<Invocation> invokes = new List<Invocation>();
-        public bool useGUILayout { get; set; }
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -49,7 +48,6 @@ namespace UnityEngine
         public bool IsInvoking() { return invokes.Count > 0; }
         public bool IsInvoking(string methodName) { return invokes.Exists(i => i.method == methodName); }
 
-        public static void print(object message) { Debug.Log(message); }
     }
 
     internal sealed class Invocation { public string method; public double at; public float rate; }
@@ -75,9 +73,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -86,42 +81,13 @@ namespace UnityEngine
         public virtual void Reset() { }
     }
 
-    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly double end;
-        public WaitForSecondsRealtime(float time) { end = Time.realtimeSinceStartupAsDouble + time; }
-        public override bool keepWaiting { get { return Time.realtimeSinceStartupAsDouble + 1e-6 < end; } }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return !predicate(); } }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return predicate(); } }
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         internal Action work;
         internal int readyFrame;
         bool finished;
-        Action<AsyncOperation> onDone;
         public bool isDone { get { return finished; } }
         public float progress { get { return finished ? 1f : 0f; } }
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
-        public event Action<AsyncOperation> completed
-        {
-            add { if (finished) value(this); else onDone += value; }
-            remove { onDone -= value; }
-        }
         internal AsyncOperation Schedule(Action work)
         {
             this.work = work;
@@ -131,10 +97,9 @@ namespace UnityEngine
         }
         internal bool TryFinish()
         {
-            if (Time.frameCount < readyFrame || !allowSceneActivation) return false;
+            if (Time.frameCount < readyFrame) return false;
             try { work?.Invoke(); } catch (Exception e) { Debug.LogException(e); }
             finished = true;
-            onDone?.Invoke(this);
             return true;
         }
     }

@@ -55,13 +55,11 @@ namespace UnityEngine
     {
         Vector3[] m_Vertices = new Vector3[0];
         Vector2[] m_Uv = new Vector2[0];
-        int[] m_Triangles = new int[0];
 
         public Vector3[] vertices { get => (Vector3[])m_Vertices.Clone(); set => m_Vertices = (Vector3[])value.Clone(); }
         public Vector2[] uv { get => (Vector2[])m_Uv.Clone(); set => m_Uv = (Vector2[])value.Clone(); }
-        public int[] triangles { get => (int[])m_Triangles.Clone(); set => m_Triangles = (int[])value.Clone(); }
 
-        internal Mesh Copy() => new Mesh { name = name + " Instance", m_Vertices = m_Vertices, m_Uv = m_Uv, m_Triangles = m_Triangles };
+        internal Mesh Copy() => new Mesh { name = name + " Instance", m_Vertices = m_Vertices, m_Uv = m_Uv };
 
         internal string UvRect()
         {

@@ -62,11 +62,13 @@ namespace UnityEngine.UI
         public Canvas canvas => GetComponentInParent<Canvas>();
         public RectTransform rectTransform => transform as RectTransform;
 
+        protected bool Drawn() => Drawn(this);
+
         // Drawn when active and enabled and its nearest canvas is enabled.
-        protected bool Drawn()
+        internal static bool Drawn(Behaviour b)
         {
-            if (!isActiveAndEnabled) return false;
-            var c = canvas;
+            if (!b.isActiveAndEnabled) return false;
+            var c = b.GetComponentInParent<Canvas>();
             return c == null || c.enabled;
         }
     }

@@ -75,7 +75,6 @@ namespace UnityEngine.UI
             set { Set(false, value.x); Set(true, value.y); Changed(); }
         }
 
-        public float horizontalNormalizedPosition { get => Get(false); set { Set(false, value); Changed(); } }
         public float verticalNormalizedPosition { get => Get(true); set { Set(true, value); Changed(); } }
 
         public void OnBeginDrag(PointerEventData eventData)

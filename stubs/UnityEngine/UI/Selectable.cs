@@ -94,7 +94,7 @@ namespace UnityEngine.UI
             if (Usable()) isOn = !isOn;
         }
 
-        public string Shows() => isActiveAndEnabled ? (m_IsOn ? "[x]" : "[ ]") : null;
+        public string Shows() => Graphic.Drawn(this) ? (m_IsOn ? "[x]" : "[ ]") : null;
     }
 
     public class ToggleGroup : UIBehaviour
@@ -120,8 +120,6 @@ namespace UnityEngine.UI
 
         public bool AnyTogglesOn() => toggles.Any(t => t.isOn);
 
-        public IEnumerable<Toggle> ActiveToggles() => toggles.Where(t => t.isOn);
-
         public void SetAllTogglesOff(bool sendCallback = true)
         {
             bool old = allowSwitchOff;
@@ -136,11 +134,12 @@ namespace UnityEngine.UI
     {
         [Serializable] public class SliderEvent : UnityEvent<float> { }
 
-        [SerializeField] float m_Value;
+        [SerializeField] float m_Value, m_MinValue, m_MaxValue = 1f;
+        [SerializeField] bool m_WholeNumbers;
 
-        [field: SerializeField] public float minValue { get; set; }
-        [field: SerializeField] public float maxValue { get; set; } = 1f;
-        [field: SerializeField] public bool wholeNumbers { get; set; }
+        public float minValue { get => m_MinValue; set { m_MinValue = value; this.value = m_Value; } }
+        public float maxValue { get => m_MaxValue; set { m_MaxValue = value; this.value = m_Value; } }
+        public bool wholeNumbers { get => m_WholeNumbers; set { m_WholeNumbers = value; this.value = m_Value; } }
 
         public SliderEvent onValueChanged = new SliderEvent();
 
@@ -172,7 +171,7 @@ namespace UnityEngine.UI
             normalizedValue += eventData.delta.x / w;
         }
 
-        public string Shows() => isActiveAndEnabled ? value.ToString("0.###", CultureInfo.InvariantCulture) : null;
+        public string Shows() => Graphic.Drawn(this) ? value.ToString("0.###", CultureInfo.InvariantCulture) : null;
     }
 
     public class Scrollbar : Selectable
