@@ -1,6 +1,7 @@
 // The Main scene: managers, the HUD canvas with its menus and dialogs, and the region, achievements and debug canvases.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using Achievements;
 using GameSparks.Unity;
 using Milenia.GameSparks;
@@ -16,7 +17,17 @@ using static Build;
 static class MainScene
 {
     public static readonly string[] Regions = { "Africa", "AsiaPacific", "China", "Europe", "Oceania", "Americas" };
-    public static readonly string[] LanguageNames = { "English" };
+    // A language toggle for each locale file the game ships (Resources/LocaleFiles), English first.
+    static IEnumerable<string> LanguageNames
+    {
+        get
+        {
+            var names = new List<string>();
+            foreach (var f in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources", "LocaleFiles"), "*.txt")) names.Add(Path.GetFileNameWithoutExtension(f));
+            names.Sort((a, b) => a == "English" ? -1 : b == "English" ? 1 : string.CompareOrdinal(a, b));
+            return names;
+        }
+    }
 
     public static void Register()
     {

@@ -1,4 +1,4 @@
-// Stand-in for the GameSparks SDK (GameSparks.Core): JSON data objects, typed enumerations and the HMAC helper.
+// Stand-in for the GameSparks SDK (GameSparks.Core): JSON data objects, typed enumerations and the HMAC function.
 using System;
 using System.Collections;
 using System.Collections.Generic;

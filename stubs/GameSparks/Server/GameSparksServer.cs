@@ -41,6 +41,7 @@ namespace GameSparks.Server
         public static string Folder { get { return Path.Combine(Host.DataFolder, "GameSparks"); } }
         static string StateFile { get { return Path.Combine(Folder, "state.json"); } }
         static string Downloadables { get { return Path.Combine(Folder, "downloadables"); } }
+        static string Config { get { var c = Path.Combine(AppContext.BaseDirectory, "GameSparksServer"); return Directory.Exists(c) ? c : Path.Combine(AppContext.BaseDirectory, "GameSparks", "Server"); } }
 
         static JObject Game
         {
@@ -48,8 +49,7 @@ namespace GameSparks.Server
             {
                 if (game == null)
                 {
-                    var config = Path.Combine(AppContext.BaseDirectory, "GameSparksServer");
-                    if (!Directory.Exists(config)) config = Path.Combine(AppContext.BaseDirectory, "GameSparks", "Server");
+                    var config = Config;
                     game = JObject.Parse(File.ReadAllText(Path.Combine(config, "game.json")));
                     achievementsMeta = JArray.Parse(File.ReadAllText(Path.Combine(config, "achievements.json")));
                     virtualGoods = JArray.Parse(File.ReadAllText(Path.Combine(config, "virtualGoods.json")));
@@ -196,6 +196,8 @@ namespace GameSparks.Server
                 {
                     var shortCode = Str(req, "shortCode") ?? "";
                     var file = Directory.Exists(Downloadables) ? Directory.GetFiles(Downloadables).FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == shortCode) : null;
+                    // The game's own art (avatars, icons, bank items) is configured on the server: a blank placeholder picture.
+                    if (file == null && Game["art"].Any(a => shortCode.StartsWith((string)a))) file = Path.Combine(Config, "blank.png");
                     if (file == null) throw new Fail("shortCode", "INVALID");
                     return new JObject { ["shortCode"] = shortCode, ["url"] = new Uri(file).AbsoluteUri, ["size"] = new FileInfo(file).Length };
                 }

@@ -77,11 +77,13 @@ namespace UnityEngine
             return p;
         }
 
+        // "NAME#k" names the k-th active match of NAME (1 first).
         internal static GameObject FindByName(string name)
         {
-            if (!name.Contains("/")) return AllObjects(false).FirstOrDefault(g => g.name == name);
+            int k = 1, hash = name.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(name.Substring(hash + 1), out k)) name = name.Substring(0, hash); else k = 1;
             string full = name.TrimStart('/');
-            return AllObjects(false).FirstOrDefault(g => { var p = PathOf(g); return p == full || (!name.StartsWith("/") && p.EndsWith("/" + full)); });
+            return AllObjects(false).Where(g => !name.Contains("/") ? g.name == name : PathOf(g) == full || (!name.StartsWith("/") && PathOf(g).EndsWith("/" + full))).Skip(k - 1).FirstOrDefault();
         }
 
         // Lifecycle: brings each behaviour's Awake/OnEnable/OnDisable state in line with its object's activity.
@@ -119,7 +121,6 @@ namespace UnityEngine
             return map[key] = m;
         }
 
-        internal static bool Has(MonoBehaviour mb, string name) { return Method(mb.GetType(), name, false) != null; }
 
         internal static object Call(MonoBehaviour mb, string name, object arg = null)
         {

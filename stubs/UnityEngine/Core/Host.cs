@@ -166,11 +166,19 @@ namespace UnityEngine
             var lines = new List<string>();
             foreach (var g in Engine.AllObjects(false))
             {
+                if (Shrunk(g.transform)) continue;
                 var shows = g.components.Where(c => c is IShown && !c.destroyed && (!(c is Behaviour b) || b.enabled))
                     .Select(c => ((IShown)c).Shows()).Where(s => !string.IsNullOrEmpty(s)).ToList();
                 if (shows.Count > 0) lines.Add(Engine.PathOf(g) + ": " + string.Join(" | ", shows));
             }
             return lines;
+        }
+
+        // A dialog tweened out to scale zero stays active but shows nothing.
+        static bool Shrunk(Transform t)
+        {
+            for (; t != null; t = t.parent) if (t.localScale.x == 0f || t.localScale.y == 0f) return true;
+            return false;
         }
     }
 }
