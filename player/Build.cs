@@ -38,7 +38,7 @@ static class Build
             foreach (var f in t.GetFields(all))
             {
                 var ft = f.FieldType;
-                if (f.IsNotSerialized || f.IsInitOnly || (!f.IsPublic && !f.IsDefined(typeof(SerializeField))) || f.GetValue(o) != null) continue;
+                if (f.IsDefined(typeof(NonSerializedAttribute)) || f.IsInitOnly || (!f.IsPublic && !f.IsDefined(typeof(SerializeField))) || f.GetValue(o) != null) continue;
                 if (ft == typeof(string)) f.SetValue(o, "");
                 else if (ft.IsArray) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
                 else if (typeof(UnityEventBase).IsAssignableFrom(ft) || (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))

@@ -77,10 +77,10 @@ static class LauncherScene
         var entry = Add<ListEntry>(entryImage.gameObject);
         entryImage.gameObject.AddComponent<Button>();
         Set(entry, "IDText", At(TMP("IDText", e), -80, 0, 140, 50), "iconImage", At(Image("Icon", e, icon), -175, 0, 40, 40), "creator", creator);
-        At(Button("MoveUpButton", e, entry.MoveUp, "^"), 80, 0, 30, 30);
-        At(Button("MoveDownButton", e, entry.MoveDown, "v"), 115, 0, 30, 30);
-        At(Button("DuplicateButton", e, entry.Duplicate, "+"), 150, 0, 30, 30);
-        At(Button("DeleteButton", e, entry.Delete, "x"), 185, 0, 30, 30);
+        At(Button("MoveUpButton", e, entry.MoveUp), 80, 0, 30, 30);
+        At(Button("MoveDownButton", e, entry.MoveDown), 115, 0, 30, 30);
+        At(Button("DuplicateButton", e, entry.Duplicate), 150, 0, 30, 30);
+        At(Button("DeleteButton", e, entry.Delete), 185, 0, 30, 30);
 
         Set(creator, "defaultIcon", icon, "metaDisplay", meta, "scrollView", scroll, "viewPort", viewport.transform, "listEntryPrefab", entry,
             "contentPrefab", content, "defaultEntryJSON",

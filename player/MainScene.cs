@@ -209,7 +209,7 @@ static class MainScene
         Needs(B("UserDetailsButtonHUD", m, null, "SettingsDialogUserDetails"));
         B("SettingsButton", m, null, "MainMenuSettings");
         B("RateButton", m, hud.RateGame, "MainMenuRateGame");
-        B("QuitButton", m, hud.Quit, "Close");
+        Button("QuitButton", m, hud.Quit, "Quit");
         var fb = Add<FaceBookButton>(Obj("FaceBook", m, true, true));
         B("FaceBookButton", fb.transform, fb.OnButtonClicked, "MainMenuFacebook");
         var classic = Obj("CubeologyClassic", m, true, true);
@@ -394,6 +394,7 @@ static class MainScene
         var entry = Prefab("LeaderboardEntry");
         Size(entry, 900, 120);
         var bg = Add<Image>(entry);
+        bg.sprite = Sprite("EntryBackground");
         foreach (var t in new[] { "RankText", "DisplayNameText", "ScoreText" }) TMP(t, entry.transform);
         Image("AvatarImage", entry.transform);
         var entryComp = Set(Add<LeaderboardEntry>(entry), "backGroundImage", bg);

@@ -1,13 +1,10 @@
 // The host's part: registers the scenes, loads the start scene, runs the frame loop, reads typed commands and prints the screen.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Threading;
 using System.Threading.Tasks;
 using TMPro;
 using UnityEngine;
-using UnityEngine.UI;
 
 static class Program
 {
@@ -19,7 +16,7 @@ static class Program
         Host.FileDialog = title =>
         {
             Console.WriteLine("file dialog: " + title);
-            var path = ReadLine();
+            var path = input.ReadLine();
             return string.IsNullOrWhiteSpace(path) ? null : path.Trim();
         };
         Application.logMessageReceived += (message, stack, type) => { if (type == LogType.Exception) Console.Error.WriteLine(stack); };
@@ -36,6 +33,8 @@ static class Program
             catch (Exception e) { Console.WriteLine("error: " + e.Message); }
             if (!Host.QuitRequested) Settle();
         }
+        // The end of input closes the game, as a player closing the app does.
+        if (!Host.QuitRequested) Application.Quit();
         return 0;
     }
 
@@ -76,7 +75,8 @@ static class Program
                 Host.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true));
                 break;
             case "wait":
-                Host.Wait(Num(rest));
+                // The player's own seconds: frames keep coming even while the game slows its clock (Time.timeScale).
+                for (float end = Time.unscaledTime + Num(rest); Time.unscaledTime + 1e-4f < end && !Host.QuitRequested; ) Host.Step();
                 break;
             case "screen":
                 foreach (var s in Host.Screen()) Console.WriteLine(s);

@@ -11,6 +11,7 @@ public class TweenDialog : MonoBehaviour
     protected float hideDuration = 0.3f;
 
     Coroutine delayedHide;
+    bool showing;
 
     protected virtual object tweenTarget
     {
@@ -20,6 +21,7 @@ public class TweenDialog : MonoBehaviour
     public void ShowDialog(Action callback = null)
     {
         CancelDelayedHide();
+        showing = true;
         gameObject.SetActive(true);
         Go.killAllTweensWithTarget(tweenTarget);
         Go.addTween(new GoTween(tweenTarget, showDuration, ShowConfig(), result =>
@@ -40,10 +42,11 @@ public class TweenDialog : MonoBehaviour
             return;
         }
 
+        showing = false;
         Go.addTween(new GoTween(tweenTarget, hideDuration, HideConfig(), result =>
         {
-            gameObject.SetActive(false);
             if (callback != null) callback();
+            if (!showing) gameObject.SetActive(false);
         }));
     }
 

@@ -85,7 +85,8 @@ namespace UnityEngine.UI
         public string Shows()
         {
             if (!Drawn() || sprite == null) return null;
-            return string.IsNullOrEmpty(sprite.name) && sprite.texture != null ? sprite.texture.name : sprite.name;
+            var shown = string.IsNullOrEmpty(sprite.name) && sprite.texture != null ? sprite.texture.name : sprite.name;
+            return color == Color.white ? shown : shown + " tinted " + string.Format("#{0:X2}{1:X2}{2:X2}", (int)(color.r * 255), (int)(color.g * 255), (int)(color.b * 255));
         }
     }
 

@@ -143,7 +143,7 @@ public class MiniGame : MonoBehaviour {
 	void SetChooseButtonsQuestionMarks() {
 		for (var b = 0; b < chooseButtons.Length; b++) {
 			SetButtonDisabledColor(chooseButtons[b], defaultDisabledColour);
-			chooseButtons[b].GetComponentInChildren<TextMeshProUGUI>().SetText("???");
+			chooseButtons[b].GetComponentInChildren<TextMeshProUGUI>(true).SetText("???");
 		}
 	}
 
