@@ -1,7 +1,6 @@
 // The game scenes that HUD loads by name (shape + game type): the game manager, and the block of cubes on its rotator.
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 using static Build;
 
 static class GameScenes
@@ -41,7 +40,7 @@ static class GameScenes
 
         var blockObject = Obj("Block", pitch.transform);
         int count = n * n * n;
-        var cubes = new List<GameObject>();
+        int made = 0;
         for (int i = 0; i < count; i++)
         {
             Vector3 p = new Vector3(i % n, i / n % n, i / (n * n)) - Vector3.one * ((n - 1) / 2f);
@@ -49,15 +48,15 @@ static class GameScenes
             if (sphere)
             {
                 if (centre) continue;
-                int k = cubes.Count, total = count - n % 2;
+                int k = made, total = count - n % 2;
                 float y = 1 - (k + 0.5f) * 2 / total, r = Mathf.Sqrt(1 - y * y), a = k * 2.39996f;
                 p = new Vector3(Mathf.Cos(a) * r, y, Mathf.Sin(a) * r) * 4;
             }
-            var go = Build.Cube(centre ? "CentreCube" : "Cube" + (cubes.Count + 1), blockObject.transform);
+            var go = Build.Cube(centre ? "CentreCube" : "Cube" + (made + 1), blockObject.transform);
             go.transform.localPosition = p;
             if (centre) continue;
             if (matchIt) Add<MatchItCube>(go); else Add<global::Cube>(go);
-            cubes.Add(go);
+            made++;
         }
 
         var infos = new List<ImageInfo>();

@@ -70,7 +70,7 @@ namespace UnityEngine
             while (passed + 1e-6 < seconds)
             {
                 Engine.Step();
-                passed += Time.timeScale > 0 ? Time.deltaTime : Time.unscaledDeltaTime;
+                passed += Time.unscaledDeltaTime;
             }
         }
 

@@ -61,6 +61,13 @@ namespace UnityEngine
 
         internal Mesh Copy() => new Mesh { name = name + " Instance", m_Vertices = m_Vertices, m_Uv = m_Uv };
 
+        internal Vector2 UvCentre()
+        {
+            var c = Vector2.zero;
+            foreach (var p in m_Uv) c += p;
+            return c / m_Uv.Length;
+        }
+
         internal string UvRect()
         {
             if (m_Uv.Length == 0) return null;
@@ -123,7 +130,10 @@ namespace UnityEngine
         {
             if (!enabled || !gameObject.activeInHierarchy) return null;
             var filter = GetComponent<MeshFilter>();
-            return filter != null && filter.sharedMesh != null ? filter.sharedMesh.UvRect() : null;
+            if (filter == null || filter.sharedMesh == null) return null;
+            var tex = m_Material != null ? m_Material.mainTexture as Texture2D : null;
+            var uv = filter.sharedMesh.UvRect();
+            return uv == null || tex == null || !tex.written ? uv : uv + " " + tex.Hex(filter.sharedMesh.UvCentre().x, filter.sharedMesh.UvCentre().y);
         }
     }
 

@@ -64,8 +64,17 @@ namespace UnityEngine
 
         public void SetPixels(Color[] colors) => SetPixels(0, 0, width, height, colors);
 
+        // Pixels written by the game show on screen as the colour at a point: "#RRGGBB".
+        [NonSerialized] internal bool written;
+        internal string Hex(float u, float v)
+        {
+            var c = GetPixel((int)(u * width), (int)(v * height));
+            return string.Format("#{0:X2}{1:X2}{2:X2}", B(c.r), B(c.g), B(c.b));
+        }
+
         public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
         {
+            written = true;
             if (colors == null || colors.Length < blockWidth * blockHeight)
                 throw new ArgumentException("Array size must be at least width*height");
             for (int j = 0; j < blockHeight; j++)

@@ -85,7 +85,10 @@ namespace UnityEngine.UI
         public string Shows()
         {
             if (!Drawn() || sprite == null) return null;
-            var shown = string.IsNullOrEmpty(sprite.name) && sprite.texture != null ? sprite.texture.name : sprite.name;
+            var tex = sprite.texture;
+            var shown = string.IsNullOrEmpty(sprite.name) && tex != null ? tex.name : sprite.name;
+            if (string.IsNullOrEmpty(shown) && tex != null) shown = "texture " + tex.width + "x" + tex.height;
+            if (tex != null && tex.written) shown += " " + tex.Hex((sprite.rect.x + sprite.rect.width / 2) / tex.width, (sprite.rect.y + sprite.rect.height / 2) / tex.height);
             return color == Color.white ? shown : shown + " tinted " + string.Format("#{0:X2}{1:X2}{2:X2}", (int)(color.r * 255), (int)(color.g * 255), (int)(color.b * 255));
         }
     }
