@@ -96,7 +96,7 @@ static class LauncherScene
         Set(Add<TestUpload>(upload), "apiKey", "cubeologyflags01", "username", "milenia", "password", "flags");
         At(Button("TestUploadButton", canvas, () => upload.SetActive(true), "Upload"), -400, -340);
         var localeMaker = Obj("CountryNameLocalMaker", canvas, false);
-        Set(Add<CountryNameLocalMaker>(localeMaker), "countryName", "English");
+        Set(Add<CountryNameLocalMaker>(localeMaker), "countryName", "Spanish");
         At(Button("CountryNamesButton", canvas, () => localeMaker.SetActive(true), "Country names"), -200, -340);
 
         var opener = At(Button("OpenImageButton", canvas, null, "Open image"), 0, -340);
