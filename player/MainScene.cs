@@ -386,6 +386,7 @@ static class MainScene
         var viewport = Obj("Viewport", scroll.transform, true, true);
         Size(viewport, 900, 1200);
         var content = Obj("Content", viewport.transform, true, true);
+        content.transform.localPosition = new Vector3(0, 600, 0); // anchored to the viewport's top
         scroll.content = Size(content, 900, 0);
         B("PrevButton", l, null, "Previous");
         B("NextButton", l, null, "Next");
@@ -492,6 +493,7 @@ static class MainScene
         var viewport = Obj("Viewport", scroll.transform, true, true);
         Size(viewport, 900, 1300);
         var content = Obj("Content", viewport.transform, true, true);
+        content.transform.localPosition = new Vector3(0, 650, 0); // anchored to the viewport's top
         scroll.content = Size(content, 900, 0);
         B("AchievementsCloseButton", go.transform, dialog.Hide, "Close");
 

@@ -18,7 +18,7 @@ namespace Milenia.Localization
             get { return _currentLanguage; }
         }
 
-        static Dictionary<string, LocalizedText> localisedTexts = new Dictionary<string, LocalizedText>();
+        static List<LocalizedText> localisedTexts = new List<LocalizedText>();
 
         static string _currentLanguage = "English";
 
@@ -93,9 +93,9 @@ namespace Milenia.Localization
 
         static public void RefreshAll()
         {
-            foreach (KeyValuePair<string, LocalizedText> current in localisedTexts)
+            foreach (LocalizedText current in localisedTexts)
             {
-                current.Value.Refresh();
+                if (current != null) current.Refresh();
             }
         }
 
@@ -118,10 +118,7 @@ namespace Milenia.Localization
 
         static public void AddTextObject(LocalizedText text)
         {
-            if(!localisedTexts.ContainsKey(text.key))
-            {
-                localisedTexts.Add(text.key, text);
-            }
+            localisedTexts.Add(text);
         }
     }
 }
