@@ -375,7 +375,7 @@ namespace GameSparks.Server
                     var own = player["achievements"][id] as JObject ?? new JObject { ["progress"] = 0, ["dateCompleted"] = null };
                     own["progress"] = Num(req, "SET_AS_TOTAL") == 1 ? Num(req, "PROGRESS") : (long)own["progress"] + Num(req, "PROGRESS");
                     own["hidden"] = 0;
-                    player["achievements"][id] = own;
+                    if (own.Parent == null) player["achievements"][id] = own;
                     if (own["dateCompleted"].Type == JTokenType.Null && (long)own["progress"] >= (long)meta["steps"])
                     {
                         own["dateCompleted"] = Now;
