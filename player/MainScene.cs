@@ -92,7 +92,7 @@ static class MainScene
         // The HUD canvas.
         var hudGo = root("HUD", true);
         var hudCanvas = hudGo.AddComponent<Canvas>();
-        Add<CanvasScaler>(hudGo);
+        Add<CanvasScaler>(hudGo).referenceResolution = new Vector2(1080, 1920);
         Add<ScaleCanvas>(hudGo);
         Add<ExitOnEscape>(hudGo);
         var hud = Add<HUD>(hudGo);

@@ -23,10 +23,12 @@ static class Game
     }
 
     // Another run in the same data folder (the same device, started again).
-    public static void Restart(string scene = "Main")
+    // device: what the device is, set before the scene loads (e.g. its screen).
+    public static void Restart(string scene = "Main", Action device = null)
     {
         Host.Reset();
         ReloadScripts();
+        if (device != null) device();
         Host.WebHandler = GameSparks.Server.GameSparksServer.HandleRest;
         if (!registered)
         {

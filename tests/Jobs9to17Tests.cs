@@ -389,6 +389,10 @@ public class Jobs9to17Tests
         Game.Restart();
         Assert.Null(Game.Line("CubeologyClassicButton"));
         Assert.NotNull(Game.Line("FaceBookButton"));
+        // A 4:3 screen scales the HUD to its own reference resolution.
+        Assert.Equal(new Vector2(1080, 1920), Game.Find("HUD").GetComponent<CanvasScaler>().referenceResolution);
+        Game.Restart(device: () => Screen.SetResolution(1536, 2048, true));
+        Assert.Equal(new Vector2(1024, 768), Game.Find("HUD").GetComponent<CanvasScaler>().referenceResolution);
         // Escape asks, and yes quits.
         Game.Key(KeyCode.Escape);
         Assert.NotNull(Game.Line("YesNoDialog/MessageText"));
