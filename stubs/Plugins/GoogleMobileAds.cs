@@ -65,15 +65,14 @@ namespace GoogleMobileAds.Api
         public void Destroy() { Loaded = Visible = false; }
     }
 
-    public class InterstitialAd
+    // A full-screen ad: loads at once; Show closes it at once.
+    public abstract class FullScreenAd
     {
         public AdFailedHandlers OnAdFailedToLoad;
         public event EventHandler<EventArgs> OnAdLoaded, OnAdClosed;
         bool loaded;
 
-        public InterstitialAd(string adUnitId) { }
-
-        public void LoadAd(AdRequest request)
+        protected void Load()
         {
             loaded = true;
             OnAdLoaded?.Invoke(this, EventArgs.Empty);
@@ -85,34 +84,29 @@ namespace GoogleMobileAds.Api
         {
             if (!loaded) return;
             loaded = false;
+            Watched();
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
+
+        protected virtual void Watched() { }
 
         public void Destroy() { loaded = false; }
     }
 
-    public class RewardBasedVideoAd
+    public class InterstitialAd : FullScreenAd
+    {
+        public InterstitialAd(string adUnitId) { }
+
+        public void LoadAd(AdRequest request) { Load(); }
+    }
+
+    public class RewardBasedVideoAd : FullScreenAd
     {
         public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
-        public AdFailedHandlers OnAdFailedToLoad;
-        public event EventHandler<EventArgs> OnAdLoaded, OnAdClosed;
         public event EventHandler<Reward> OnAdRewarded;
-        bool loaded;
 
-        public void LoadAd(AdRequest request, string adUnitId)
-        {
-            loaded = true;
-            OnAdLoaded?.Invoke(this, EventArgs.Empty);
-        }
+        public void LoadAd(AdRequest request, string adUnitId) { Load(); }
 
-        public bool IsLoaded() => loaded;
-
-        public void Show()
-        {
-            if (!loaded) return;
-            loaded = false;
-            OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
-            OnAdClosed?.Invoke(this, EventArgs.Empty);
-        }
+        protected override void Watched() { OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 }); }
     }
 }
