@@ -384,10 +384,11 @@ static class MainScene
         TMP("LoadingScoresText", l);
         var scroll = Add<ScrollRect>(Obj("ScoresScrollView", l, true, true));
         var viewport = Obj("Viewport", scroll.transform, true, true);
-        Size(viewport, 900, 1200);
+        Size(viewport, 900, 1000); // eight entries
         var content = Obj("Content", viewport.transform, true, true);
-        content.transform.localPosition = new Vector3(0, 600, 0); // anchored to the viewport's top
+        content.transform.localPosition = new Vector3(0, 500, 0); // anchored to the viewport's top
         scroll.content = Size(content, 900, 0);
+        scroll.viewport = viewport.GetComponent<RectTransform>();
         B("PrevButton", l, null, "Previous");
         B("NextButton", l, null, "Next");
         B("CloseButton", l, null, "Close");
@@ -495,6 +496,7 @@ static class MainScene
         var content = Obj("Content", viewport.transform, true, true);
         content.transform.localPosition = new Vector3(0, 650, 0); // anchored to the viewport's top
         scroll.content = Size(content, 900, 0);
+        scroll.viewport = viewport.GetComponent<RectTransform>();
         B("AchievementsCloseButton", go.transform, dialog.Hide, "Close");
 
         var entry = Prefab("AchievementEntry");

@@ -98,8 +98,10 @@ namespace UnityEngine
             return press;
         }
 
+        // A tap reaches only what shows on screen: the object or one of its children.
         public static void Click(GameObject go)
         {
+            if (Shrunk(go.transform) || !go.GetComponentsInChildren<Component>().Any(c => c is IShown && (!(c is Behaviour b) || b.enabled))) return;
             var ev = Pointer(go, ScreenPoint(go));
             var press = Press(go, ev);
             ExecuteEvents.Execute<IPointerUpHandler>(press, ev, (h, d) => h.OnPointerUp((PointerEventData)d));
