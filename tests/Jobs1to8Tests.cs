@@ -323,6 +323,8 @@ public class Jobs1to8Tests
         Wait(1);
         Assert.Equal(11, content.childCount);
         Assert.Equal("11", content.GetChild(10).Find("RankText").GetComponent<TMPro.TextMeshProUGUI>().text);
+        Drag("ScoresScrollView", 0, 300);
+        Assert.NotNull(Line("RankText: 11"));
         Click("LeaderBoard/CloseButton");
 
         Click("MiniGameButton");
