@@ -281,11 +281,6 @@ public class GoTweenFlow : AbstractGoTween
 
 public class GoTweenChain : GoTweenFlow
 {
-    public GoTweenChain append(AbstractGoTween tween)
-    {
-        insert(Duration, tween);
-        return this;
-    }
 }
 
 public static class GoKitTweenExtensions

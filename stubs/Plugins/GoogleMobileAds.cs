@@ -16,15 +16,9 @@ namespace GoogleMobileAds.Api
             h.handlers.Add(handler);
             return h;
         }
-
-        public static AdFailedHandlers operator -(AdFailedHandlers h, Delegate handler)
-        {
-            h?.handlers.Remove(handler);
-            return h;
-        }
     }
 
-    public enum AdPosition { Top, Bottom, TopLeft, TopRight, BottomLeft, BottomRight, Center }
+    public enum AdPosition { Bottom }
 
     public class AdSize
     {
@@ -62,7 +56,6 @@ namespace GoogleMobileAds.Api
 
         public void Show() { Visible = Loaded; }
         public void Hide() { Visible = false; }
-        public void Destroy() { Loaded = Visible = false; }
     }
 
     // A full-screen ad: loads at once; Show closes it at once.
@@ -102,10 +95,7 @@ namespace GoogleMobileAds.Api
 
     public class RewardBasedVideoAd : FullScreenAd
     {
-        public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
         public event EventHandler<Reward> OnAdRewarded;
-
-        public void LoadAd(AdRequest request, string adUnitId) { Load(); }
 
         protected override void Watched() { OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 }); }
     }

@@ -40,15 +40,10 @@ namespace TMPro
 
         public virtual string text { get => m_text; set => m_text = value ?? string.Empty; }
         public float fontSize { get => m_fontSize; set => m_fontSize = value; }
-        public float alpha { get => color.a; set { var c = color; c.a = value; color = c; } }
         public TMP_TextInfo textInfo => new TMP_TextInfo(text);
-
-        public void ForceMeshUpdate() { }
 
         public void SetText(string sourceText) => text = sourceText;
         public void SetText(string sourceText, float arg0) => text = Format(sourceText, arg0, 0, 0);
-        public void SetText(string sourceText, float arg0, float arg1) => text = Format(sourceText, arg0, arg1, 0);
-        public void SetText(string sourceText, float arg0, float arg1, float arg2) => text = Format(sourceText, arg0, arg1, arg2);
 
         // "{n}" and "{n:d}" (d decimals) as TextMesh Pro reads them; the precision carries over to later placeholders.
         static string Format(string source, float arg0, float arg1, float arg2)
@@ -129,8 +124,6 @@ namespace TMPro
         public class OptionData
         {
             public string text;
-            public Sprite image;
-            public OptionData() { }
             public OptionData(string text) { this.text = text; }
         }
 

@@ -82,19 +82,4 @@ namespace GameSparks.Api.Requests
         public EndSessionRequest() : base("EndSessionRequest") { }
         protected override GSTypedResponse BuildResponse(GSObject response) { return new EndSessionResponse(response); }
     }
-
-    public class LogEventRequest : GSTypedRequest<LogEventRequest, LogEventResponse>
-    {
-        public LogEventRequest() : base("LogEventRequest") { }
-        protected override GSTypedResponse BuildResponse(GSObject response) { return new LogEventResponse(response); }
-        public LogEventRequest SetEventKey(string eventKey) { request.AddString("eventKey", eventKey); return this; }
-    }
-
-    public class LogChallengeEventRequest : GSTypedRequest<LogChallengeEventRequest, LogChallengeEventResponse>
-    {
-        public LogChallengeEventRequest() : base("LogChallengeEventRequest") { }
-        protected override GSTypedResponse BuildResponse(GSObject response) { return new LogChallengeEventResponse(response); }
-        public LogChallengeEventRequest SetChallengeInstanceId(string challengeInstanceId) { request.AddString("challengeInstanceId", challengeInstanceId); return this; }
-        public LogChallengeEventRequest SetEventKey(string eventKey) { request.AddString("eventKey", eventKey); return this; }
-    }
 }

@@ -102,7 +102,6 @@ namespace GameSparks.Core
 
         public GSRequestData AddString(string name, string value) { data[name] = value; return this; }
         public GSRequestData AddNumber(string name, long value) { data[name] = value; return this; }
-        public GSRequestData AddNumber(string name, double value) { data[name] = value; return this; }
         public GSRequestData AddBoolean(string name, bool value) { data[name] = value; return this; }
         public GSRequestData AddObject(string name, GSData value) { data[name] = value; return this; }
         public GSRequestData AddStringList(string name, List<string> value) { data[name] = value == null ? null : new List<object>(value); return this; }

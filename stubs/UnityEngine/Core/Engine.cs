@@ -12,7 +12,6 @@ namespace UnityEngine
     {
         public string name;
         public int buildIndex;
-        public bool loaded;
         public readonly List<GameObject> roots = new List<GameObject>();
         public SceneData(string name, int buildIndex) { this.name = name; this.buildIndex = buildIndex; }
     }
@@ -26,7 +25,7 @@ namespace UnityEngine
 
         internal static readonly List<SceneData> scenes = new List<SceneData>();
         internal static SceneData activeScene, buildingScene;
-        internal static SceneData DontDestroyScene = new SceneData("DontDestroyOnLoad", -1) { loaded = true };
+        internal static SceneData DontDestroyScene = new SceneData("DontDestroyOnLoad", -1);
         internal static readonly Dictionary<string, Action> registered = new Dictionary<string, Action>();
         internal static readonly List<string> registeredOrder = new List<string>();
         internal static readonly List<Object> pendingDestroys = new List<Object>();
@@ -37,7 +36,7 @@ namespace UnityEngine
         internal static SceneData SceneForNew()
         {
             if (buildingScene != null) return buildingScene;
-            if (activeScene == null) { activeScene = new SceneData("Untitled", -1) { loaded = true }; scenes.Add(activeScene); }
+            if (activeScene == null) { activeScene = new SceneData("Untitled", -1); scenes.Add(activeScene); }
             return activeScene;
         }
 
@@ -290,7 +289,6 @@ namespace UnityEngine
             Suspend();
             try { build(); }
             finally { Resume(); buildingScene = prev; }
-            sd.loaded = true;
             foreach (var r in sd.roots.ToArray()) Refresh(r);
             return sd;
         }
@@ -299,7 +297,6 @@ namespace UnityEngine
         {
             if (sd == null || !scenes.Contains(sd)) return;
             foreach (var r in sd.roots.ToArray()) DestroyNow(r, true);
-            sd.loaded = false;
             scenes.Remove(sd);
             if (activeScene == sd) activeScene = scenes.FirstOrDefault();
         }

@@ -19,7 +19,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = this, root = routine };
+            var c = new Coroutine { owner = this };
             c.stack.Push(routine);
             coroutines.Add(c);
             Engine.Advance(c);
@@ -30,23 +30,16 @@ namespace UnityEngine
         {
             var r = Engine.Call(this, methodName, value) as IEnumerator;
             var c = StartCoroutine(r);
-            if (c != null) c.method = methodName;
             return c;
         }
-        public void StopCoroutine(IEnumerator routine) { foreach (var c in coroutines.ToArray()) if (c.root == routine) c.Stop(); }
         public void StopCoroutine(Coroutine routine) { routine?.Stop(); }
-        public void StopCoroutine(string methodName) { foreach (var c in coroutines.ToArray()) if (c.method == methodName) c.Stop(); }
         public void StopAllCoroutines() { foreach (var c in coroutines.ToArray()) c.Stop(); }
 
-        public void Invoke(string methodName, float time) { invokes.Add(new Invocation { method = methodName, at = Time.timeAsDouble + time, rate = -1 }); }
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
             invokes.Add(new Invocation { method = methodName, at = Time.timeAsDouble + time, rate = repeatRate });
         }
-        public void CancelInvoke() { invokes.Clear(); }
         public void CancelInvoke(string methodName) { invokes.RemoveAll(i => i.method == methodName); }
-        public bool IsInvoking() { return invokes.Count > 0; }
-        public bool IsInvoking(string methodName) { return invokes.Exists(i => i.method == methodName); }
 
     }
 
@@ -57,8 +50,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal IEnumerator root;
-        internal string method;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool done;
         internal object waiting;
@@ -87,7 +78,6 @@ namespace UnityEngine
         internal int readyFrame;
         bool finished;
         public bool isDone { get { return finished; } }
-        public float progress { get { return finished ? 1f : 0f; } }
         internal AsyncOperation Schedule(Action work)
         {
             this.work = work;

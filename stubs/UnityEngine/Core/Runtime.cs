@@ -18,7 +18,6 @@ namespace UnityEngine
         public static float time { get { return (float)t; } }
         public static double timeAsDouble { get { return t; } }
         public static float unscaledTime { get { return (float)ut; } }
-        public static float realtimeSinceStartup { get { return (float)rt; } }
         internal static void Advance(float dt)
         {
             frameCount++;
@@ -36,15 +35,13 @@ namespace UnityEngine
         static HashSet<KeyCode> pending = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
         public static Vector3 mousePosition { get; set; }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-        public static bool GetKey(KeyCode key) { return down.Contains(key); }
-        public static int touchCount { get { return 0; } }
         internal static void Press(KeyCode key) { pending.Add(key); }
         internal static void BeginFrame() { down = pending; pending = new HashSet<KeyCode>(); }
         internal static void EndFrame() { down.Clear(); }
         internal static void Reset() { pending.Clear(); down.Clear(); mousePosition = Vector3.zero; }
     }
 
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Error, Warning, Log, Exception }
 
     public static class Debug
     {
@@ -56,13 +53,10 @@ namespace UnityEngine
         }
         static string S(object o) { return o == null ? "Null" : o.ToString(); }
         public static void Log(object message) { Write(LogType.Log, S(message), null); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
         public static void LogWarning(object message) { Write(LogType.Warning, S(message), null); }
         public static void LogError(object message) { Write(LogType.Error, S(message), null); }
         public static void LogException(Exception exception) { Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace); }
     }
-
-    public enum RuntimePlatform { WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
 
     public static class Application
     {
@@ -74,9 +68,6 @@ namespace UnityEngine
         public static string persistentDataPath { get { return Host.DataFolder; } }
         public static string dataPath { get { var p = Path.Combine(Host.DataFolder, "Assets"); Directory.CreateDirectory(p); return p; } }
         public static int targetFrameRate { get; set; } = -1;
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static bool isEditor { get { return false; } }
-        public static string version { get { return "1.0"; } }
         public static void OpenURL(string url) { Console.WriteLine("OpenURL: " + url); }
         public static void Quit()
         {
@@ -95,7 +86,6 @@ namespace UnityEngine
     {
         public static int width { get; private set; } = 1080;
         public static int height { get; private set; } = 1920;
-        public static float dpi { get { return 420f; } }
         public static void SetResolution(int w, int h, bool fullscreen) { width = w; height = h; }
         internal static void Reset() { width = 1080; height = 1920; }
     }
@@ -136,19 +126,14 @@ namespace UnityEngine
         public static float GetFloat(string key, float defaultValue = 0f) { var v = Get(key); return v != null && v.Type == JTokenType.Float ? (float)v : defaultValue; }
         public static string GetString(string key, string defaultValue = "") { var v = Get(key); return v != null && v.Type == JTokenType.String ? (string)v : defaultValue; }
         public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
-        public static void DeleteKey(string key) { if (Prefs.Remove(key)) Save(); }
-        public static void DeleteAll() { Prefs.Clear(); Save(); }
         public static void Save() { File.WriteAllText(FilePath, JsonConvert.SerializeObject(Prefs, Formatting.Indented)); }
     }
 
     public class TextAsset : Object
     {
         readonly byte[] data;
-        public TextAsset() : this("") { }
-        public TextAsset(string text) { data = System.Text.Encoding.UTF8.GetBytes(text); }
         internal TextAsset(byte[] bytes) { data = bytes; }
         public string text { get { return System.Text.Encoding.UTF8.GetString(data).TrimStart('\uFEFF'); } }
-        public byte[] bytes { get { return data; } }
         public override string ToString() { return text; }
     }
 
@@ -161,7 +146,6 @@ namespace UnityEngine
         internal static void Clear() { cache.Clear(); }
 
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static Object Load(string path, Type type)
         {
             bool wantText = type.IsAssignableFrom(typeof(TextAsset));

@@ -64,10 +64,8 @@ namespace UnityEngine
         {
             op = new AsyncOperation().Schedule(() => (_, data, err) = Web.Fetch(url, "GET", null, new Dictionary<string, string>()));
         }
-        public bool isDone { get { return op.isDone; } }
         public string error { get { return err; } }
         public byte[] bytes { get { return data; } }
-        public string text { get { return Encoding.UTF8.GetString(data); } }
         public Texture2D texture { get { var t = new Texture2D(2, 2); t.LoadImage(data); return t; } }
         public override bool keepWaiting { get { return !op.isDone; } }
     }
@@ -78,7 +76,6 @@ namespace UnityEngine.Networking
     public class DownloadHandler
     {
         internal byte[] bytes = new byte[0];
-        public byte[] data { get { return bytes; } }
         public string text { get { return Encoding.UTF8.GetString(bytes); } }
     }
 
@@ -86,25 +83,21 @@ namespace UnityEngine.Networking
     {
         readonly Dictionary<string, string> headers = new Dictionary<string, string>();
         readonly HttpContent body;
-        AsyncOperation op;
         public string url { get; set; }
         public string method { get; set; }
         public DownloadHandler downloadHandler { get; set; } = new DownloadHandler();
         public string error { get; private set; }
-        public long responseCode { get; private set; }
-        public bool isDone { get { return op != null && op.isDone; } }
 
         UnityWebRequest(string url, string method, HttpContent body) { this.url = url; this.method = method; this.body = body; }
-        public static UnityWebRequest Get(string uri) { return new UnityWebRequest(uri, "GET", null); }
         public static UnityWebRequest Post(string uri, WWWForm formData) { return new UnityWebRequest(uri, "POST", formData.Content()); }
         public void SetRequestHeader(string name, string value) { headers[name] = value; }
 
         public AsyncOperation SendWebRequest()
         {
-            return op = new AsyncOperation().Schedule(() =>
+            return new AsyncOperation().Schedule(() =>
             {
-                var (code, data, err) = Web.Fetch(url, method, body, headers);
-                responseCode = code; error = err; downloadHandler.bytes = data;
+                var (_, data, err) = Web.Fetch(url, method, body, headers);
+                error = err; downloadHandler.bytes = data;
             });
         }
         [Obsolete("Use SendWebRequest.")]

@@ -20,23 +20,17 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         [field: SerializeField] public AudioClip clip { get; set; }
-        [field: SerializeField] public float volume { get; set; } = 1f;
         [field: SerializeField] public bool loop { get; set; }
         [field: SerializeField] public bool mute { get; set; }
 
         // Names of the clips started on this source, oldest first (Play and PlayOneShot).
         public List<string> played { get; } = new List<string>();
 
-        [NonSerialized] bool playing;
-        [NonSerialized] float started, oneShotsEnd = float.MinValue;
-
-        public bool isPlaying => (playing && clip != null && (loop || Time.time - started < clip.length)) || Time.time < oneShotsEnd;
+        [NonSerialized] float oneShotsEnd = float.MinValue;
 
         public void Play()
         {
             if (clip == null) return;
-            playing = true;
-            started = Time.time;
             played.Add(clip.name);
         }
 
@@ -49,7 +43,6 @@ namespace UnityEngine
 
         public void Stop()
         {
-            playing = false;
             oneShotsEnd = float.MinValue;
         }
     }

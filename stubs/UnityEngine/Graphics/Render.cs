@@ -45,9 +45,7 @@ namespace UnityEngine
 
         public Texture mainTexture { get => GetTexture(MainTex); set => SetTexture(MainTex, value); }
 
-        public void SetTexture(string name, Texture value) => SetTexture(Shader.PropertyToID(name), value);
         public void SetTexture(int nameID, Texture value) => textures[nameID] = value;
-        public Texture GetTexture(string name) => GetTexture(Shader.PropertyToID(name));
         public Texture GetTexture(int nameID) => textures.TryGetValue(nameID, out var t) ? t : null;
     }
 
@@ -143,25 +141,14 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public struct MainModule
-        {
-            readonly ParticleSystem system;
-            internal MainModule(ParticleSystem system) { this.system = system; }
-            public float duration { get => system.m_Duration; set => system.m_Duration = value; }
-            public bool loop { get => system.m_Loop; set => system.m_Loop = value; }
-        }
 
         [SerializeField] float m_Duration = 5f;
         [SerializeField] bool m_Loop;
         [NonSerialized] bool playing;
         [NonSerialized] float started;
 
-        public MainModule main => new MainModule(this);
-
         public bool isPlaying => playing && (m_Loop || Time.time - started < m_Duration);
 
         public void Play() { playing = true; started = Time.time; }
-
-        public void Stop() { playing = false; }
     }
 }

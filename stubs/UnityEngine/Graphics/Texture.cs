@@ -4,7 +4,7 @@ using StbImageSharp;
 
 namespace UnityEngine
 {
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+    public enum TextureFormat { RGBA32 = 4 }
 
     public class Texture : Object
     {
@@ -17,13 +17,10 @@ namespace UnityEngine
     {
         byte[] data;
 
-        public TextureFormat format { get; private set; }
-
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
 
         public Texture2D(int width, int height, TextureFormat format, bool mipChain)
         {
-            this.format = format;
             Resize(width, height);
         }
 
@@ -50,8 +47,6 @@ namespace UnityEngine
             int i = (y * width + x) * 4;
             data[i] = B(c.r); data[i + 1] = B(c.g); data[i + 2] = B(c.b); data[i + 3] = B(c.a);
         }
-
-        public Color[] GetPixels() => GetPixels(0, 0, width, height);
 
         public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
         {
@@ -90,7 +85,6 @@ namespace UnityEngine
             try { image = ImageResult.FromMemory(bytes, ColorComponents.RedGreenBlueAlpha); }
             catch (Exception) { return false; }
             Resize(image.Width, image.Height);
-            format = TextureFormat.RGBA32;
             int row = width * 4;
             for (int y = 0; y < height; y++)
                 Buffer.BlockCopy(image.Data, (height - 1 - y) * row, data, y * row, row);
@@ -102,7 +96,6 @@ namespace UnityEngine
     {
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Rect textureRect => rect;
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
         {

@@ -4,8 +4,8 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine
 {
-    public enum HorizontalWrapMode { Wrap, Overflow }
-    public enum VerticalWrapMode { Truncate, Overflow }
+    public enum HorizontalWrapMode { Wrap }
+    public enum VerticalWrapMode { Overflow }
 
     public class Canvas : Behaviour
     {
@@ -29,8 +29,6 @@ namespace UnityEngine
     public class CanvasGroup : Behaviour
     {
         [field: SerializeField] public float alpha { get; set; } = 1f;
-        [field: SerializeField] public bool interactable { get; set; } = true;
-        [field: SerializeField] public bool blocksRaycasts { get; set; } = true;
     }
 
     public static class RectTransformUtility
@@ -98,7 +96,6 @@ namespace UnityEngine.UI
         [SerializeField] string m_Text = string.Empty;
 
         public virtual string text { get => m_Text; set => m_Text = value ?? string.Empty; }
-        [field: SerializeField] public int fontSize { get; set; } = 14;
         [field: SerializeField] public HorizontalWrapMode horizontalOverflow { get; set; }
         [field: SerializeField] public VerticalWrapMode verticalOverflow { get; set; }
 
@@ -108,9 +105,7 @@ namespace UnityEngine.UI
     public abstract class LayoutGroup : UIBehaviour { }
     public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup { }
     public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
     public class GridLayoutGroup : LayoutGroup { }
-    public class ContentSizeFitter : UIBehaviour { }
 
     public class LayoutElement : UIBehaviour
     {

@@ -119,15 +119,6 @@ namespace UnityEngine.UI
         }
 
         public bool AnyTogglesOn() => toggles.Any(t => t.isOn);
-
-        public void SetAllTogglesOff(bool sendCallback = true)
-        {
-            bool old = allowSwitchOff;
-            allowSwitchOff = true;
-            foreach (var t in toggles.ToArray())
-                if (sendCallback) t.isOn = false; else t.SetIsOnWithoutNotify(false);
-            allowSwitchOff = old;
-        }
     }
 
     public class Slider : Selectable, IDragHandler, IShown
@@ -180,7 +171,6 @@ namespace UnityEngine.UI
 
         [SerializeField] float m_Value;
 
-        [field: SerializeField] public float size { get; set; } = 0.2f;
         [field: SerializeField] public int numberOfSteps { get; set; }
 
         public ScrollEvent onValueChanged = new ScrollEvent();
