@@ -163,7 +163,7 @@ static class Build
     }
 
     // (The field shows its own text; the placeholder is kept for the callers' readability.)
-    public static TMP_InputField Input(string name, Transform parent, string placeholder = "")
+    public static TMP_InputField Input(string name, Transform parent)
     {
         var go = Obj(name, parent, true, true);
         go.AddComponent<Image>();

@@ -52,14 +52,14 @@ static class LauncherScene
         var metaPanel = At(Image("AchievementMeta", canvas), -300, 0, 400, 560);
         var p = metaPanel.transform;
         var meta = Add<AchievementMeta>(metaPanel.gameObject);
-        var idInput = At(Input("AchIDInput", p, "achID"), 0, 220, 360);
-        var nextInput = At(Input("NextAchInput", p, "nextAch"), 0, 40, 360);
+        var idInput = At(Input("AchIDInput", p), 0, 220, 360);
+        var nextInput = At(Input("NextAchInput", p), 0, 40, 360);
         Add<DragDrop>(idInput.gameObject);
         Add<DragDrop>(nextInput.gameObject);
         var dropdown = At(Add<TMP_Dropdown>(Obj("TypeDropdown", p)), 0, -140, 360);
         dropdown.options.Add(new TMP_Dropdown.OptionData("standard"));
-        Set(meta, "creator", creator, "achIDInput", idInput, "achDescriptionInput", At(Input("DescriptionInput", p, "description"), 0, 160, 360),
-            "stepsInput", At(Input("StepsInput", p, "steps"), 0, 100, 360), "nextAchInput", nextInput,
+        Set(meta, "creator", creator, "achIDInput", idInput, "achDescriptionInput", At(Input("DescriptionInput", p), 0, 160, 360),
+            "stepsInput", At(Input("StepsInput", p), 0, 100, 360), "nextAchInput", nextInput,
             "hiddenToggle", At(Toggle("HiddenToggle", p, null, false, "Hidden"), 0, -20, 360),
             "sequenceToggle", At(Toggle("SequenceToggle", p, null, false, "Sequence"), 0, -80, 360),
             "typeDropDown", dropdown, "iconImage", At(Image("Icon", p, icon), 0, -210, 60, 60));

@@ -38,7 +38,7 @@ static class Program
         return 0;
     }
 
-    static void Settle()
+    internal static void Settle()
     {
         Host.Step();
         Host.Step();
@@ -100,7 +100,7 @@ static class Program
         else act(go);
     }
 
-    static void Type(GameObject go, string text)
+    internal static void Type(GameObject go, string text)
     {
         var field = go.GetComponent<TMP_InputField>();
         if (field == null) { Console.WriteLine("not an input field: " + go.name); return; }

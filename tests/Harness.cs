@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using TMPro;
 using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -68,7 +67,7 @@ static class Game
         }
     }
 
-    public static void Settle() { Host.Step(); Host.Step(); }
+    public static void Settle() { Program.Settle(); }
 
     public static GameObject Find(string name)
     {
@@ -79,13 +78,7 @@ static class Game
 
     public static void Click(string name) { Host.Click(Find(name)); Settle(); }
 
-    public static void Type(string name, string text)
-    {
-        var field = Find(name).GetComponent<TMP_InputField>();
-        field.text = text;
-        field.onEndEdit.Invoke(text);
-        Settle();
-    }
+    public static void Type(string name, string text) { Program.Type(Find(name), text); Settle(); }
 
     public static void Drag(string name, float dx, float dy) { Host.Drag(Find(name), new Vector2(dx, dy)); Settle(); }
     public static void Key(KeyCode key) { Host.PressKey(key); Settle(); }
