@@ -77,7 +77,7 @@ static class MainScene
         var gsm = root("GameSparksManager", false);
         var regions = new List<MyGameSparksUnity>();
         foreach (var r in Regions) regions.Add(Settings(r + "Settings", gsm.transform, false));
-        var initial = Settings("InitialSettings", gsm.transform, false);
+        var initial = Settings("InitialSettings", gsm.transform, false, "cubeologyregion1", "7d3b9e1f4a6c2e8b0d5f7a9c1e3b6d8f");
         var dev = Settings("DevelopmentSettings", gsm.transform, true);
         Set(Add<GameSparksManager>(gsm), "initialSettings", initial, "devSettings", dev, "developmentMode", false, "debugBuild", false,
             "defaultAvatar", Sprite("DefaultAvatar"));
@@ -182,11 +182,13 @@ static class MainScene
         DebugCanvas(mainMenu.transform, ads, AchievementsManager(root("AchievementsManager", true)));
     }
 
-    // Every region reaches the same game (its key and secret); the development settings use the preview server.
-    static MyGameSparksUnity Settings(string name, Transform parent, bool preview)
+    // Every region reaches the same game (its key and secret); the initial settings reach the region selector's game;
+    // the development settings use the preview server.
+    static MyGameSparksUnity Settings(string name, Transform parent, bool preview,
+        string apiKey = "cubeologyflags01", string apiSecret = "0f1a6c5e2b7d4a9f8c3e1d2b5a7f9c0e")
     {
         var s = Add<MyGameSparksUnity>(Obj(name, parent, false));
-        s.settings = new GameSparksSettings { apiKey = "cubeologyflags01", apiSecret = "0f1a6c5e2b7d4a9f8c3e1d2b5a7f9c0e", previewBuild = preview, credential = "device" };
+        s.settings = new GameSparksSettings { apiKey = apiKey, apiSecret = apiSecret, previewBuild = preview, credential = "device" };
         return s;
     }
 

@@ -37,14 +37,23 @@ public class Jobs1to8Tests
     }
 
     [Fact]
-    public void Job1_StartConnectsAndWelcomesThePlayer()
+    public void Job1_StartChoosesTheRegionThenConnectsAndWelcomesThePlayer()
     {
-        Start();
-        Assert.True(Until(() => Shows("LoginToast/DisplayName") != ""), "no login toast");
-        var me = Me();
-        Assert.Equal((string)me["displayName"], Shows("LoginToast/DisplayName"));
-        Assert.Equal(File.ReadAllText(DataFile("DeviceId.txt")).Trim(), (string)me["deviceIds"][0]);
-        Assert.StartsWith("AVATAR_", Shows("LoginToast/Avatar"));
+        System.Environment.SetEnvironmentVariable("CUBEOLOGY_COUNTRY", "DE");
+        try
+        {
+            Start();
+            Assert.True(Until(() => Shows("LoginToast/DisplayName") != ""), "no login toast");
+            Assert.Equal("EuropeSettings", PlayerPrefs.GetString("CachedGSManager"));
+            var me = Me();
+            Assert.Equal((string)me["displayName"], Shows("LoginToast/DisplayName"));
+            Assert.Equal(File.ReadAllText(DataFile("DeviceId.txt")).Trim(), (string)me["deviceIds"][0]);
+            Assert.StartsWith("AVATAR_", Shows("LoginToast/Avatar"));
+            Restart(); // the chosen region is kept: no region selector
+            Assert.Null(Host.Find("InitialSettings"));
+            Assert.NotNull(Host.Find("EuropeSettings"));
+        }
+        finally { System.Environment.SetEnvironmentVariable("CUBEOLOGY_COUNTRY", null); }
     }
 
     static void PlayAllPairs()
@@ -100,6 +109,19 @@ public class Jobs1to8Tests
         Wait(2);
         Assert.Equal(64, Pairs().Sum(p => p.Length));
         Assert.Equal(Num(Shows("ScoreText")), (int)Server()["leaderboards"]["HIGH_SCORES.GAME_MODE.BuilderGame"].First.First["SCORE"]);
+    }
+
+    [Fact]
+    public void Rules_BuilderRoundWithNoPairLeftEndsAtOnce()
+    {
+        Connected();
+        StartGame("BuilderGameButton");
+        var block = (BuilderGameBlock)GameManager.instance.currentBlock;
+        int singles = Pairs().Count(p => p.Length % 2 == 1);
+        PlayAllPairs(); // the cubes left make no pair, long before the round's 20 s
+        Wait(1);
+        Assert.Equal(0, block.blocksRemovedThisRound); // the round ended and its score was added
+        Assert.True(Pairs().Sum(p => p.Length) > singles, "no new cubes");
     }
 
     static int Tile(string cube) { return Find(cube).GetComponent<Cube>().imageInfo.tileNumber; }
@@ -334,6 +356,6 @@ public class Jobs1to8Tests
         Assert.Equal("0", Shows("MiniGame/ScoreText"));
         Assert.Contains("1", Shows("MessageDialog/InstructionsText"));
         Assert.Equal("Result", Shows("MessageDialog/HeaderText"));
-        Assert.NotEqual(JTokenType.Null, achievements["Novice Scraps Collector"]["dateCompleted"].Type); // kept completed
+        Assert.NotEqual(JTokenType.Null, Me()["achievements"]["Novice Scraps Collector"]["dateCompleted"].Type); // kept completed
     }
 }

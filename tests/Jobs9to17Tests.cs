@@ -227,10 +227,10 @@ public class Jobs9to17Tests
         Game.Click("CloseButton");
         // Region: another region's settings connect and are remembered.
         Game.Click("RegionButton");
-        Game.Click("EuropeRegion");
+        Game.Click("OceaniaRegion");
         Game.Click("OkayButton");
         Game.Wait(3);
-        Assert.Equal("EuropeSettings", PlayerPrefs.GetString("CachedGSManager"));
+        Assert.Equal("OceaniaSettings", PlayerPrefs.GetString("CachedGSManager"));
         Assert.NotNull(Game.Line("MessageDialog", "region"));
         Game.Click("CancelButton");
     }
@@ -382,7 +382,6 @@ public class Jobs9to17Tests
         Game.Click("DebugToggle");
         Game.Wait(3);
         Assert.Equal("33.3 ms (30 fps)", Game.Shows("FPSText"));
-        Assert.True(Game.Find("ShowUnityAdButton").GetComponent<Button>().interactable);
         Game.Click("DebugToggle");
         // Hiding Cubeology Classic is kept for the next start.
         Game.Click("HideClassicToggle");

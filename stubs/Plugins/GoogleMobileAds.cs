@@ -1,21 +1,13 @@
 // Stand-in for the Google Mobile Ads plug-in (GoogleMobileAds.Api): an ad service whose ads load at once and close at once.
 using System;
-using System.Collections.Generic;
 
 namespace GoogleMobileAds.Api
 {
-    // Holds OnAdFailedToLoad handlers whatever their argument type (AdFailedToLoadEventArgs is the project's own);
-    // ads here never fail to load, so it is never raised.
+    // Takes OnAdFailedToLoad handlers whatever their argument type (AdFailedToLoadEventArgs is the project's own);
+    // ads here never fail to load, so it keeps none.
     public sealed class AdFailedHandlers
     {
-        readonly List<Delegate> handlers = new List<Delegate>();
-
-        public static AdFailedHandlers operator +(AdFailedHandlers h, Delegate handler)
-        {
-            h = h ?? new AdFailedHandlers();
-            h.handlers.Add(handler);
-            return h;
-        }
+        public static AdFailedHandlers operator +(AdFailedHandlers h, Delegate handler) => h ?? new AdFailedHandlers();
     }
 
     public enum AdPosition { Bottom }
@@ -33,43 +25,28 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    public class Reward : EventArgs
-    {
-        public string Type { get; set; }
-        public double Amount { get; set; }
-    }
+    public class Reward : EventArgs { }
 
     public class BannerView
     {
         public AdFailedHandlers OnAdFailedToLoad;
-        public event EventHandler<EventArgs> OnAdLoaded;
-        public bool Loaded { get; private set; }
-        public bool Visible { get; private set; }
 
         public BannerView(string adUnitId, AdSize adSize, AdPosition position) { }
 
-        public void LoadAd(AdRequest request)
-        {
-            Loaded = Visible = true;
-            OnAdLoaded?.Invoke(this, EventArgs.Empty);
-        }
-
-        public void Show() { Visible = Loaded; }
-        public void Hide() { Visible = false; }
+        public void LoadAd(AdRequest request) { }
+        public void Show() { }
+        public void Hide() { }
     }
 
-    // A full-screen ad: loads at once; Show closes it at once.
+    // A full-screen ad: loads at once; Show prints it (as the Unity Ads stand-in does) and closes it at once.
     public abstract class FullScreenAd
     {
         public AdFailedHandlers OnAdFailedToLoad;
-        public event EventHandler<EventArgs> OnAdLoaded, OnAdClosed;
+        public event EventHandler<EventArgs> OnAdClosed;
+        protected string adUnitId;
         bool loaded;
 
-        protected void Load()
-        {
-            loaded = true;
-            OnAdLoaded?.Invoke(this, EventArgs.Empty);
-        }
+        protected void Load() { loaded = true; }
 
         public bool IsLoaded() => loaded;
 
@@ -77,26 +54,19 @@ namespace GoogleMobileAds.Api
         {
             if (!loaded) return;
             loaded = false;
-            Watched();
+            Console.WriteLine(GetType().Name + ": " + adUnitId);
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
-
-        protected virtual void Watched() { }
 
         public void Destroy() { loaded = false; }
     }
 
     public class InterstitialAd : FullScreenAd
     {
-        public InterstitialAd(string adUnitId) { }
+        public InterstitialAd(string adUnitId) { this.adUnitId = adUnitId; }
 
         public void LoadAd(AdRequest request) { Load(); }
     }
 
-    public class RewardBasedVideoAd : FullScreenAd
-    {
-        public event EventHandler<Reward> OnAdRewarded;
-
-        protected override void Watched() { OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 }); }
-    }
+    public class RewardBasedVideoAd : FullScreenAd { }
 }

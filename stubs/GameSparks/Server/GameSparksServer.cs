@@ -1,11 +1,11 @@
 // Stand-in for the GameSparks game server (its socket API, the game's cloud-code events and the REST config API), in-process.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
-using System.Net.Http.Headers;
 using System.Text;
 using GameSparks.Core;
 using Newtonsoft.Json.Linq;
@@ -19,7 +19,7 @@ namespace GameSparks.Server
         {
             internal GameSparksWebSocket socket;
             internal string nonce, userId;
-            internal bool verified;
+            internal bool verified, regionSelector;
             internal DateTime sessionStart;
         }
 
@@ -83,8 +83,9 @@ namespace GameSparks.Server
         {
             Uri uri;
             if (!Uri.TryCreate(url, UriKind.Absolute, out uri) || !uri.Host.EndsWith("gamesparks.net")) return null;
-            if (uri.Segments.Last() != (string)Game["apiKey"]) return null;
-            var c = new Connection { socket = socket, nonce = Guid.NewGuid().ToString("N") };
+            var selector = uri.Segments.Last() == (string)Game["regionSelector"]["apiKey"];
+            if (!selector && uri.Segments.Last() != (string)game["apiKey"]) return null;
+            var c = new Connection { socket = socket, nonce = Guid.NewGuid().ToString("N"), regionSelector = selector };
             connections.Add(c);
             socket.Deliver(new JObject { ["@class"] = ".AuthenticatedConnectResponse", ["nonce"] = c.nonce }.ToString());
             return c;
@@ -100,7 +101,7 @@ namespace GameSparks.Server
             if (!c.verified)
             {
                 var reply = new JObject { ["@class"] = ".AuthenticatedConnectResponse" };
-                if (type == "AuthenticatedConnectRequest" && (string)req["hmac"] == GameSparksUtil.MakeHmac(c.nonce, (string)game["apiSecret"]))
+                if (type == "AuthenticatedConnectRequest" && (string)req["hmac"] == GameSparksUtil.MakeHmac(c.nonce, (string)(c.regionSelector ? game["regionSelector"] : game)["apiSecret"]))
                 {
                     c.verified = true;
                     reply["sessionId"] = Guid.NewGuid().ToString("N");
@@ -140,8 +141,23 @@ namespace GameSparks.Server
         static JObject Players { get { return (JObject)State["players"]; } }
         static JObject Leaderboards { get { return (JObject)State["leaderboards"]; } }
 
+        // Where the client is: CUBEOLOGY_COUNTRY, else this machine's region where it names a country, else GB.
+        static string Country
+        {
+            get
+            {
+                var env = Environment.GetEnvironmentVariable("CUBEOLOGY_COUNTRY");
+                if (!string.IsNullOrEmpty(env)) return env.ToUpperInvariant();
+                var region = RegionInfo.CurrentRegion.TwoLetterISORegionName;
+                return region.Length == 2 && region != "IV" ? region : "GB";
+            }
+        }
+
         static JObject Handle(Connection c, string type, JObject req, List<JObject> messages)
         {
+            // The region selector's game answers a device with the country it is in, and keeps no players.
+            if (c.regionSelector && type == "DeviceAuthenticationRequest")
+                return new JObject { ["scriptData"] = new JObject { ["RegionSelector"] = true, ["Country"] = Country } };
             switch (type)
             {
                 case "DeviceAuthenticationRequest":
@@ -185,7 +201,6 @@ namespace GameSparks.Server
                         player["userName"] = userName;
                     }
                     if (Str(req, "newPassword") != null) player["password"] = Str(req, "newPassword");
-                    if (Str(req, "displayName") != null) player["displayName"] = Str(req, "displayName");
                     return new JObject();
                 }
                 case "AccountDetailsRequest":
@@ -226,8 +241,6 @@ namespace GameSparks.Server
                     return new JObject { ["sessionDuration"] = (long)(DateTime.UtcNow - c.sessionStart).TotalSeconds };
                 case "LogEventRequest":
                     return new JObject { ["scriptData"] = Event(c.userId, player, Str(req, "eventKey"), req, messages) };
-                case "LogChallengeEventRequest":
-                    throw new Fail("challengeInstanceId", "INVALID");
             }
             throw new Fail("@class", "UNKNOWN");
         }
@@ -451,36 +464,12 @@ namespace GameSparks.Server
         static byte[] FormFile(HttpContent content, string field, out string fileName)
         {
             fileName = null;
-            var multi = content as MultipartFormDataContent;
-            if (multi != null)
+            foreach (var part in content as MultipartFormDataContent ?? new MultipartFormDataContent())
             {
-                foreach (var part in multi)
-                {
-                    var d = part.Headers.ContentDisposition;
-                    if (d == null || d.Name == null || d.Name.Trim('"') != field) continue;
-                    fileName = d.FileName == null ? null : d.FileName.Trim('"');
-                    return part.ReadAsByteArrayAsync().Result;
-                }
-                return null;
-            }
-            var boundary = content.Headers.ContentType == null ? null : content.Headers.ContentType.Parameters.FirstOrDefault(p => p.Name == "boundary");
-            if (boundary == null) return null;
-            var body = content.ReadAsByteArrayAsync().Result;
-            var latin = Encoding.Latin1.GetString(body);
-            var sep = "--" + boundary.Value.Trim('"');
-            foreach (var section in latin.Split(new[] { sep }, StringSplitOptions.None))
-            {
-                int headerEnd = section.IndexOf("\r\n\r\n", StringComparison.Ordinal);
-                if (headerEnd < 0) continue;
-                var headers = section.Substring(0, headerEnd);
-                var disposition = headers.Split('\n').FirstOrDefault(h => h.TrimStart().StartsWith("Content-Disposition", StringComparison.OrdinalIgnoreCase));
-                if (disposition == null) continue;
-                var parsed = ContentDispositionHeaderValue.Parse(disposition.Substring(disposition.IndexOf(':') + 1).Trim());
-                if (parsed.Name == null || parsed.Name.Trim('"') != field) continue;
-                fileName = parsed.FileName == null ? null : parsed.FileName.Trim('"');
-                var data = section.Substring(headerEnd + 4);
-                if (data.EndsWith("\r\n")) data = data.Substring(0, data.Length - 2);
-                return Encoding.Latin1.GetBytes(data);
+                var d = part.Headers.ContentDisposition;
+                if (d == null || d.Name == null || d.Name.Trim('"') != field) continue;
+                fileName = d.FileName == null ? null : d.FileName.Trim('"');
+                return part.ReadAsByteArrayAsync().Result;
             }
             return null;
         }

@@ -157,7 +157,7 @@ namespace UnityEngine
     {
         static readonly System.Random rng = new System.Random();
         public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
-        public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
+        public static int Range(int min, int max) { return max < min ? rng.Next(max, min) : rng.Next(min, max); }
         public static Vector3 onUnitSphere
         {
             get

@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Net.Http;
 using System.Text;
 
@@ -17,13 +16,10 @@ namespace UnityEngine
         }
         internal HttpContent Content()
         {
-            if (parts.All(p => p.file == null))
-                return new FormUrlEncodedContent(parts.Select(p => new KeyValuePair<string, string>(p.name, Encoding.UTF8.GetString(p.data))));
             var m = new MultipartFormDataContent();
             foreach (var p in parts)
             {
                 var c = new ByteArrayContent(p.data);
-                if (p.file == null) { m.Add(c, p.name); continue; }
                 c.Headers.TryAddWithoutValidation("Content-Type", p.mime);
                 m.Add(c, p.name, p.file);
             }

@@ -11,19 +11,9 @@ namespace UnityEngine.UI
     [Serializable]
     public struct ColorBlock
     {
-        public Color normalColor, highlightedColor, pressedColor, selectedColor, disabledColor;
-        public float colorMultiplier, fadeDuration;
+        public Color disabledColor;
 
-        public static ColorBlock defaultColorBlock => new ColorBlock
-        {
-            normalColor = Color.white,
-            highlightedColor = new Color(0.96f, 0.96f, 0.96f, 1f),
-            pressedColor = new Color(0.78f, 0.78f, 0.78f, 1f),
-            selectedColor = new Color(0.96f, 0.96f, 0.96f, 1f),
-            disabledColor = new Color(0.78f, 0.78f, 0.78f, 0.5f),
-            colorMultiplier = 1f,
-            fadeDuration = 0.1f
-        };
+        public static ColorBlock defaultColorBlock => new ColorBlock { disabledColor = new Color(0.78f, 0.78f, 0.78f, 0.5f) };
     }
 
     public class Selectable : UIBehaviour
@@ -57,9 +47,7 @@ namespace UnityEngine.UI
 
         public ToggleEvent onValueChanged = new ToggleEvent();
 
-        public bool isOn { get => m_IsOn; set => Set(value, true); }
-
-        public void SetIsOnWithoutNotify(bool value) => Set(value, false);
+        public bool isOn { get => m_IsOn; set => Set(value); }
 
         public ToggleGroup group { get => m_Group; set => SetGroup(value, true); }
 
@@ -77,16 +65,16 @@ namespace UnityEngine.UI
         protected override void OnEnable() { base.OnEnable(); SetGroup(m_Group, false); }
         protected override void OnDisable() { SetGroup(null, false); base.OnDisable(); }
 
-        void Set(bool value, bool notify)
+        void Set(bool value)
         {
             if (m_IsOn == value) return;
             m_IsOn = value;
             if (m_Group != null && m_Group.isActiveAndEnabled && isActiveAndEnabled && (m_IsOn || (!m_Group.AnyTogglesOn() && !m_Group.allowSwitchOff)))
             {
                 m_IsOn = true;
-                m_Group.NotifyToggleOn(this, notify);
+                m_Group.NotifyToggleOn(this);
             }
-            if (notify) onValueChanged.Invoke(m_IsOn);
+            onValueChanged.Invoke(m_IsOn);
         }
 
         public virtual void OnPointerClick(PointerEventData eventData)
@@ -103,12 +91,12 @@ namespace UnityEngine.UI
 
         internal readonly List<Toggle> toggles = new List<Toggle>();
 
-        internal void NotifyToggleOn(Toggle toggle, bool notify = true)
+        internal void NotifyToggleOn(Toggle toggle)
         {
             foreach (var t in toggles.ToArray())
             {
                 if (t == toggle) continue;
-                if (notify) t.isOn = false; else t.SetIsOnWithoutNotify(false);
+                t.isOn = false;
             }
         }
 
@@ -126,11 +114,9 @@ namespace UnityEngine.UI
         [Serializable] public class SliderEvent : UnityEvent<float> { }
 
         [SerializeField] float m_Value, m_MinValue, m_MaxValue = 1f;
-        [SerializeField] bool m_WholeNumbers;
 
         public float minValue { get => m_MinValue; set { m_MinValue = value; this.value = m_Value; } }
         public float maxValue { get => m_MaxValue; set { m_MaxValue = value; this.value = m_Value; } }
-        public bool wholeNumbers { get => m_WholeNumbers; set { m_WholeNumbers = value; this.value = m_Value; } }
 
         public SliderEvent onValueChanged = new SliderEvent();
 
@@ -140,7 +126,6 @@ namespace UnityEngine.UI
             set
             {
                 float v = Math.Clamp(value, Math.Min(minValue, maxValue), Math.Max(minValue, maxValue));
-                if (wholeNumbers) v = (float)Math.Round(v);
                 if (v == m_Value) return;
                 m_Value = v;
                 onValueChanged.Invoke(v);

@@ -129,7 +129,7 @@ public class BuilderGameBlock : Block
 
             foreach (Cube cube in others)
             {
-                if (cube != source && cube.picture == source.picture)
+                if (cube != source && cube.imageInfo.tileNumber == source.imageInfo.tileNumber)
                     return true;
             }
         }
