@@ -83,8 +83,9 @@ namespace GameSparks.Server
         {
             Uri uri;
             if (!Uri.TryCreate(url, UriKind.Absolute, out uri) || !uri.Host.EndsWith("gamesparks.net")) return null;
-            var selector = uri.Segments.Last() == (string)Game["regionSelector"]["apiKey"];
-            if (!selector && uri.Segments.Last() != (string)game["apiKey"]) return null;
+            var key = uri.Segments.Last();
+            var selector = key == (string)Game["regionSelector"]["apiKey"];
+            if (!selector && key != (string)game["apiKey"]) return null;
             var c = new Connection { socket = socket, nonce = Guid.NewGuid().ToString("N"), regionSelector = selector };
             connections.Add(c);
             socket.Deliver(new JObject { ["@class"] = ".AuthenticatedConnectResponse", ["nonce"] = c.nonce }.ToString());
@@ -464,7 +465,8 @@ namespace GameSparks.Server
         static byte[] FormFile(HttpContent content, string field, out string fileName)
         {
             fileName = null;
-            foreach (var part in content as MultipartFormDataContent ?? new MultipartFormDataContent())
+            if (!(content is MultipartFormDataContent multi)) return null;
+            foreach (var part in multi)
             {
                 var d = part.Headers.ContentDisposition;
                 if (d == null || d.Name == null || d.Name.Trim('"') != field) continue;
