@@ -184,7 +184,8 @@ static class Build
         return AudioClip.Create(name, 1, 1, 44100, false);
     }
 
-    // A unit cube: a mesh of six faces, each with uv corners (0,0)..(1,1), and a renderer.
+    // A unit cube: a mesh of the corners of its six faces, each with uv corners (0,0)..(1,1), and a renderer.
+    // Nothing is drawn, so the mesh needs no triangles: the screen prints the uvs.
     public static GameObject Cube(string name, Transform parent = null, bool active = true)
     {
         var go = Obj(name, parent, active);

@@ -50,7 +50,7 @@ static class Program
         if (Console.IsInputRedirected) return input.ReadLine();
         var read = Task.Run(() => input.ReadLine());
         while (!read.Wait(1000 / Math.Max(Application.targetFrameRate, 1)) && !Host.QuitRequested) Host.Step();
-        return read.Result;
+        return Host.QuitRequested ? null : read.Result;
     }
 
     static void Run(string line)

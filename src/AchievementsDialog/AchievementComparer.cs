@@ -18,8 +18,8 @@ public class AchievementComparer : IComparer<iAchievement>
             {
                 if (ach1.hidden || ach2.hidden)
                 {
-                    if (ach1.hidden) return 1;
-                    if (ach2.hidden) return -1;
+                    if (ach1.hidden && !ach2.hidden) return 1;
+                    if (ach2.hidden && !ach1.hidden) return -1;
                     return 0;
                 }
                 else

@@ -71,6 +71,11 @@ public class AchievementDialogEntry : MonoBehaviour
                 else dateText.text = string.Empty;
             }
         }
+        else
+        {
+            achIDText.text = achDescriptionText.text = string.Empty;
+            iconImage.sprite = hiddenAchSprite;
+        }
     }
 
     void DisplayIcon()

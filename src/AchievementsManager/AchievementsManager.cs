@@ -48,6 +48,8 @@ namespace Achievements{
 
         void LoadAchievements()
         {
+            StopAllCoroutines();
+            achievementsLoaded = false;
             achievementsList.Clear();
             achievementsDict.Clear();
             new LogEventRequest_LOAD_ACHIEVEMENTS().SetDurable(true).Send((GameSparks.Api.Responses.LogEventResponse result) => 
@@ -107,6 +109,7 @@ namespace Achievements{
                 .Set_PROGRESS(nextAchProgress)
                 .SetDurable(true)
                 .Send((LogEventResponse updateResult)=>{
+                    if(updateResult.HasErrors) { Debug.LogWarning(updateResult.JSONString); return; }
                     GetAchievement(nextAch).hidden = false;
                     GetAchievement(nextAch).progress = nextAchProgress;
                     Debug.Log($"Unhidden next achievement: { updateResult.JSONString }");

@@ -155,7 +155,7 @@ public class HUD : MonoBehaviour
 
         string format = !showMilliseconds ? "{0:D2}:{1:D2}" : "{0:D2}:{1:D2}:{2:D2}";
 
-        elapsedTimeText.text = string.Format(format, t.Minutes, t.Seconds, t.Milliseconds);
+        elapsedTimeText.text = string.Format(format, t.Minutes, t.Seconds, t.Milliseconds / 10);
     }
 
     public void SetRemainingTimeText(int value, bool showMilliseconds = false)
@@ -164,7 +164,7 @@ public class HUD : MonoBehaviour
 
         string format = !showMilliseconds ? "{0:D2}:{1:D2}" : "{0:D2}:{1:D2}:{2:D2}";
 
-        remainingTimeText.text = string.Format(format, t.Minutes, t.Seconds, t.Milliseconds);
+        remainingTimeText.text = string.Format(format, t.Minutes, t.Seconds, t.Milliseconds / 10);
     }
 
     public void SetHiScoreText(string value)

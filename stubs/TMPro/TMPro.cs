@@ -41,6 +41,8 @@ namespace TMPro
         public virtual string text { get => m_text; set => m_text = value ?? string.Empty; }
         public float fontSize { get => m_fontSize; set => m_fontSize = value; }
         public TMP_TextInfo textInfo => new TMP_TextInfo(text);
+        // The text info is made from the text at each read, so it is never out of date.
+        public void ForceMeshUpdate() { }
 
         public void SetText(string sourceText) => text = sourceText;
         public void SetText(string sourceText, float arg0) => text = Format(sourceText, arg0, 0, 0);

@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using Newtonsoft.Json;
 using GameSparks;
 using GameSparks.Core;
 using TMPro;
@@ -40,14 +41,14 @@ namespace Achievements.Creation
             return new StringBuilder()
             .AppendLine("{")
                 .Append('"').Append("position").Append('"').Append(" : ").Append(transform.GetSiblingIndex()).AppendLine(",")
-                .Append('"').Append("achID").Append('"').Append(" : ").Append('"').Append(achIDInput.text.Trim()).Append('"').AppendLine(",")
-                .Append('"').Append("description").Append('"').Append(" : ").Append('"').Append(achDescriptionInput.text).Append('"').AppendLine(",")
-                .Append('"').Append("iconID").Append('"').Append(" : ").Append('"').Append(iconImage.sprite.name.ToUpper()).Append('"').AppendLine(",")
+                .Append('"').Append("achID").Append('"').Append(" : ").Append(JsonConvert.ToString(achIDInput.text.Trim())).AppendLine(",")
+                .Append('"').Append("description").Append('"').Append(" : ").Append(JsonConvert.ToString(achDescriptionInput.text)).AppendLine(",")
+                .Append('"').Append("iconID").Append('"').Append(" : ").Append(JsonConvert.ToString(iconImage.sprite.name.ToUpper())).AppendLine(",")
                 .Append('"').Append("hidden").Append('"').Append(" : ").Append(Convert.ToInt16(hiddenToggle.isOn)).AppendLine(",")
                 .Append('"').Append("steps").Append('"').Append(" : ").Append(stepsInput.text).AppendLine(",")
                 .Append('"').Append("isSequence").Append('"').Append(" : ").Append(Convert.ToInt16(sequenceToggle.isOn)).AppendLine(",")
-                .Append('"').Append("nextAch").Append('"').Append(" : ").Append('"').Append(nextAchInput.text).Append('"').AppendLine(",")
-                .Append('"').Append("type").Append('"').Append(" : ").Append('"').Append(typeDropDown.options[typeDropDown.value].text).Append('"').AppendLine()
+                .Append('"').Append("nextAch").Append('"').Append(" : ").Append(JsonConvert.ToString(nextAchInput.text)).AppendLine(",")
+                .Append('"').Append("type").Append('"').Append(" : ").Append(JsonConvert.ToString(typeDropDown.options[typeDropDown.value].text)).AppendLine()
             .Append("}").ToString();
         }
 

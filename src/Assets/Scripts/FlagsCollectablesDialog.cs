@@ -48,6 +48,7 @@ public class FlagsCollectablesDialog : CollectablesDialog {
 
             }, (errResponse) => {
                 Debug.Log(errResponse.JSONString);
+                MessageDialog.instance.Show(errResponse.Errors.JSON, LocalizationManager.GetLocalizedValue("CollectablesDialogBuyFlag"), null, null, 35);
             });
 
         }

@@ -51,7 +51,7 @@ public class MyAdManager : AdManager
 
 	public static void ShowVideoAd(bool rewarded = false, Action<ShowResult> callback = null)
 	{
-		if (Advertisement.IsReady())
+		if (Advertisement.IsReady(rewarded ? "rewardedVideo" : "video"))
 		{
 			ShowOptions options = new ShowOptions();
 			options.resultCallback = (result) =>

@@ -19,7 +19,7 @@ public class CountryNameLocalMaker : MonoBehaviour
 
         StringBuilder builder = new StringBuilder();
 
-        for (int i = 0; i < otherData.Length; i++)
+        for (int i = 0; i < otherData.Length && i < myData.Length; i++)
         {
             builder.Append("\"Country_").Append(myData[i]).Append("\":\"").Append(otherData[i]).Append("\",\n");
         }

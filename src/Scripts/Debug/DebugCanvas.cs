@@ -52,9 +52,11 @@ public class DebugCanvas : Singleton<DebugCanvas>
 
     void DisplayText()
     {
+        this.buffer.ForceMeshUpdate();
+
         this.scrollBar.numberOfSteps = this.buffer.textInfo.lineCount;
 
-        int lineNumber = (int)Mathf.Lerp(0, this.buffer.textInfo.lineCount - 1, this.scrollBar.value);
+        int lineNumber = (int)Mathf.Lerp(0, Mathf.Max(0, this.buffer.textInfo.lineCount - 1), this.scrollBar.value);
 
         int firstChar = this.buffer.textInfo.lineInfo[lineNumber].firstCharacterIndex;
 

@@ -89,6 +89,11 @@ public class CreateAccountDialog: Singleton<CreateAccountDialog>
                 {
                     Debug.Log(response.JSONString);
                 });
+            },
+            (errResult) =>
+            {
+                HUD.instance.ShowMessageDialog("<pos=30%><size=400%><sprite=\"cross\" index=0></size>\n\nError creating account:\n" + errResult.Errors.JSON, "Message");
+                Hide();
             });
     }
 

@@ -83,8 +83,12 @@ public class UserDetailsDialog : MonoBehaviour
 
         player.SetAvatarIndex(avatarIndex);
 
-        PictureManager.GetDownloadableImage("AVATAR_" + avatarIndex, (Sprite spr) =>
+        int index = avatarIndex;
+        PictureManager.GetDownloadableImage("AVATAR_" + index, (Sprite spr) =>
         {
+            //a later choice's picture is on its way
+            if (index != avatarIndex) return;
+
             player.playerAvatar = spr;
             avatarImage.sprite = spr;
         });

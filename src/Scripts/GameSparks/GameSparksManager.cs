@@ -132,7 +132,7 @@ namespace Milenia.GameSparks {
             .Send ((response) => {
                 if (response.ScriptData != null && response.ScriptData.ContainsKey ("RegionSelector")) {
                     DestroySettings (initialSettings, () => {
-                        EnableSettings (CountryCodeToGSUnity (response.ScriptData.GetString ("Country")));
+                        EnableSettings (CountryCodeToGSUnity (response.ScriptData.GetString ("Country")) ?? regionSettings [3]); //REGION_EUROPE for a country in none of the regions
                     });
                     return;
                 }
@@ -159,7 +159,7 @@ namespace Milenia.GameSparks {
             }, (errResponse) => {
                 Debug.Log (errResponse.JSONString);
 
-                if (!string.IsNullOrEmpty (PlayerPrefs.GetString ("loginDetails"))) {
+                if (callback == null && !string.IsNullOrEmpty (PlayerPrefs.GetString ("loginDetails"))) {
                     DoDeviceAuthentication ();
                     return;
                 }
@@ -324,7 +324,7 @@ namespace Milenia.GameSparks {
         }
 
         public IEnumerator _downloadText2 (string downloadUrl, System.Action<string> callback) {
-            WWW www = new WWW (downloadUrl);
+            using WWW www = new WWW (downloadUrl);
             yield return www;
 
             if (!string.IsNullOrEmpty (www.error)) {

@@ -34,7 +34,7 @@ namespace Milenia.GameSparks {
         }
 
         IEnumerator DownloadImage (string shortCode, string url, Action<Sprite> callback) {
-            WWW www = new WWW (url);
+            using WWW www = new WWW (url);
             yield return www;
 
             Texture2D texture = string.IsNullOrEmpty (www.error) ? www.texture : null;

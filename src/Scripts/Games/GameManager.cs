@@ -118,6 +118,11 @@ public abstract class GameManager : MonoBehaviour
         this.blockRotator.transform.position = pos;
     }
 
+    protected virtual void OnDestroy()
+    {
+        GameSparks.Api.Messages.NewHighScoreMessage.Listener -= NewHighScoreHandler;
+    }
+
     void NewHighScoreHandler(NewHighScoreMessage message)
     {
         if (message.LeaderboardName.ToLower().Contains("weekly"))

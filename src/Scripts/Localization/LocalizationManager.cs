@@ -118,6 +118,7 @@ namespace Milenia.Localization
 
         static public void AddTextObject(LocalizedText text)
         {
+            localisedTexts.RemoveAll(current => current == null);
             localisedTexts.Add(text);
         }
     }

@@ -11,6 +11,7 @@ public class DialogStars : MonoBehaviour
         foreach (Transform star in stars)
         {
             star.gameObject.SetActive(false);
+            star.localScale = Vector3.one;
         }
     }
     public void StarBurst()

@@ -51,7 +51,7 @@ namespace UnityEngine
         }
     }
 
-    public class WWW : CustomYieldInstruction
+    public class WWW : CustomYieldInstruction, IDisposable
     {
         readonly AsyncOperation op;
         byte[] data = new byte[0];
@@ -64,6 +64,8 @@ namespace UnityEngine
         public byte[] bytes { get { return data; } }
         public Texture2D texture { get { var t = new Texture2D(2, 2); t.LoadImage(data); return t; } }
         public override bool keepWaiting { get { return !op.isDone; } }
+        // A finished fetch holds nothing open.
+        public void Dispose() { }
     }
 }
 
@@ -75,7 +77,7 @@ namespace UnityEngine.Networking
         public string text { get { return Encoding.UTF8.GetString(bytes); } }
     }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         readonly Dictionary<string, string> headers = new Dictionary<string, string>();
         readonly HttpContent body;
@@ -98,5 +100,6 @@ namespace UnityEngine.Networking
         }
         [Obsolete("Use SendWebRequest.")]
         public AsyncOperation Send() { return SendWebRequest(); }
+        public void Dispose() { body?.Dispose(); }
     }
 }

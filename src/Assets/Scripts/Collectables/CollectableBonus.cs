@@ -25,6 +25,10 @@ public class CollectableBonus : MonoBehaviour {
 		canvas = GetComponentInParent<Canvas>();
 	}
 		
+	void OnDestroy () {
+		pool.Remove(this);
+	}
+
 	public void Show(float bonus, Vector3 pos)
 	{
 		string message = LocalizationManager.GetLocalizedValue("Bonus") + "\n" + "{0} " + LocalizationManager.GetLocalizedValue("Points");

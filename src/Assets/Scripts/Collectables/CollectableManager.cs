@@ -143,7 +143,15 @@ public class CollectableManager : MonoBehaviour {
                 if(callback != null)
                     callback.Invoke();
 
-            }, (errResponse) => { Debug.Log(errResponse.JSONString); }, 5000);
+            }, (errResponse) =>
+            {
+                Debug.Log(errResponse.JSONString);
+
+                collectablesData = new GSData(new GSRequestData(PlayerPrefs.GetString("colData", "{}")));
+                if(callback != null)
+                    callback.Invoke();
+
+            }, 5000);
         }
 	}
 
@@ -152,7 +160,7 @@ public class CollectableManager : MonoBehaviour {
         Debug.Log("Do Award");
 		Award award = new Award();
 
-        topWinChance += UnityEngine.Random.Range(topWinChanceInc / 2, topWinChance * 2);
+        topWinChance += UnityEngine.Random.Range(topWinChanceInc / 2, topWinChanceInc);
         consolationWinChance += UnityEngine.Random.Range(consolationWinChanceInc / 2, consolationWinChanceInc);
 
 		if(topWinChance >= 100) {

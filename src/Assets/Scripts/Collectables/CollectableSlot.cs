@@ -31,6 +31,10 @@ public class CollectableSlot : MonoBehaviour, IPointerClickHandler {
 			allSlots.Add(this);
 	}
 
+	void OnDestroy () {
+		allSlots.Remove(this);
+	}
+
 	public void SetSprite(Sprite sprite)
 	{
 		image.sprite = sprite;

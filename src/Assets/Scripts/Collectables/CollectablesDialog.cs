@@ -38,7 +38,7 @@ public class CollectablesDialog : MonoBehaviour
 		transform.FindAnyChild<Button>("CloseButton").onClick.AddListener(Hide);
 
 		collectablesGrid = GetComponentInChildren<GridLayoutGroup>();
-		maxPages = TextureBuilder.numTiles / collectablesGrid.transform.childCount;
+		maxPages = (TextureBuilder.numTiles - 1) / collectablesGrid.transform.childCount;
 
 		nextButton = transform.FindAnyChild<Button>("NextButton");
 		nextButton.onClick.AddListener(() =>

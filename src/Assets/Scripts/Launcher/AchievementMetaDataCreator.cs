@@ -95,6 +95,7 @@ namespace Achievements.Creation
 			}
             
             CreateListEntryHolder();
+			SetCurrentIndex(-1);
 
 			for (int i = 0; i < data.Count; i++)
 			{

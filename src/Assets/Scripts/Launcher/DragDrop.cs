@@ -20,7 +20,7 @@ namespace Achievements.Creation
 		#region IEndDragHandler implementation
 		public void OnEndDrag(PointerEventData eventData)
 		{
-			ListEntry item = eventData.pointerEnter.GetComponent<ListEntry>();
+			ListEntry item = eventData.pointerEnter ? eventData.pointerEnter.GetComponent<ListEntry>() : null;
 			if (item)
 			{
 				GetComponent<TMP_InputField>().text = item.achID;

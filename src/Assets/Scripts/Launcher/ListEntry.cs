@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using Newtonsoft.Json;
 using GameSparks.Core;
 using TMPro;
 using UnityEngine;
@@ -63,6 +64,9 @@ namespace Achievements.Creation
 
 		public void Delete()
 		{
+			//the edits go to the selected entry while it still stands where they were made; then nothing is selected
+			creator.SaveEdits();
+			creator.SetCurrentIndex(-1);
 			transform.SetParent(null);
 			creator.LayoutScrollView();
 			Destroy(gameObject);
@@ -72,14 +76,14 @@ namespace Achievements.Creation
 		{
 		    return new StringBuilder().AppendLine("{")
 				.Append('"').Append("position").Append('"').Append(" : ").Append(transform.GetSiblingIndex()).AppendLine(",")
-				.Append('"').Append("achID").Append('"').Append(" : ").Append('"').Append(gsData.GetString("achID")).Append('"').AppendLine(",")
-				.Append('"').Append("description").Append('"').Append(" : ").Append('"').Append(gsData.GetString("description")).Append('"').AppendLine(",")
-				.Append('"').Append("iconID").Append('"').Append(" : ").Append('"').Append(gsData.GetString("iconID")).Append('"').AppendLine(",")
+				.Append('"').Append("achID").Append('"').Append(" : ").Append(JsonConvert.ToString(gsData.GetString("achID"))).AppendLine(",")
+				.Append('"').Append("description").Append('"').Append(" : ").Append(JsonConvert.ToString(gsData.GetString("description"))).AppendLine(",")
+				.Append('"').Append("iconID").Append('"').Append(" : ").Append(JsonConvert.ToString(gsData.GetString("iconID"))).AppendLine(",")
 				.Append('"').Append("hidden").Append('"').Append(" : ").Append(gsData.GetInt("hidden")).AppendLine(",")
 				.Append('"').Append("steps").Append('"').Append(" : ").Append(gsData.GetInt("steps")).AppendLine(",")
 				.Append('"').Append("isSequence").Append('"').Append(" : ").Append(gsData.GetInt("isSequence")).AppendLine(",")
-				.Append('"').Append("nextAch").Append('"').Append(" : ").Append('"').Append(gsData.GetString("nextAch")).Append('"').AppendLine(",")
-				.Append('"').Append("type").Append('"').Append(" : ").Append('"').Append(gsData.GetString("type")).Append('"').AppendLine()
+				.Append('"').Append("nextAch").Append('"').Append(" : ").Append(JsonConvert.ToString(gsData.GetString("nextAch"))).AppendLine(",")
+				.Append('"').Append("type").Append('"').Append(" : ").Append(JsonConvert.ToString(gsData.GetString("type"))).AppendLine()
 				.Append("}").ToString();
 		}
 	}

@@ -35,7 +35,7 @@ public class TestUpload : MonoBehaviour
 		var form = new WWWForm();
 		form.AddBinaryData("file", bytes, shortCode, type);
 
-		UnityWebRequest www = UnityWebRequest.Post(url + shortCode + "/file", form);
+		using UnityWebRequest www = UnityWebRequest.Post(url + shortCode + "/file", form);
 		www.SetRequestHeader("Authorization", "Basic " + Convert.ToBase64String(Encoding.Default.GetBytes(username + ":" + password)));
 		Debug.Log(www.url);
 

@@ -213,7 +213,7 @@ public class MiniGame : MonoBehaviour {
 		scoreMessageText.gameObject.SetActive(true);
 		scoreMessageText.transform.localPosition = Vector3.zero;
 		scoreMessageText.color = Color.white;
-		var moveVec = scoreMessageText.transform.position + (Vector3.up * 300);
+		var moveVec = scoreMessageText.transform.localPosition + (Vector3.up * 300);
 		var flow = new GoTweenFlow();
 		var task = new GoTween(scoreMessageText.transform, 2, new GoTweenConfig().localPosition(moveVec).setEaseType(GoEaseType.Linear), result => {
 			scoreMessageText.gameObject.SetActive(false);

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
@@ -58,6 +60,7 @@ namespace Milenia
             }
             var b64 = PlayerPrefs.GetString(prefKey);
             var ms = new MemoryStream(Convert.FromBase64String(b64));
+            bf.Binder = new TypeBinder(typeof(T));
             var oret = (T)bf.Deserialize(ms);
             return oret;
         }
@@ -81,8 +84,42 @@ namespace Milenia
                 file.Read(bytes, 0, (int)file.Length);
             }
             var ms = new MemoryStream(bytes, false);
+            bf.Binder = new TypeBinder(typeof(T));
             var oret = (T)bf.Deserialize(ms);
             return oret;
+        }
+    }
+
+    // Lets a stored value name only the types that a T and its fields are made of.
+    sealed class TypeBinder : SerializationBinder
+    {
+        readonly HashSet<string> allowed = new HashSet<string>();
+
+        public TypeBinder(Type type)
+        {
+            Allow(type);
+        }
+
+        void Allow(Type type)
+        {
+            if (!allowed.Add(Name(type.FullName))) return;
+            if (type.IsArray) Allow(type.GetElementType());
+            foreach (var argument in type.GetGenericArguments()) Allow(argument);
+            for (var t = type; t != null; t = t.BaseType)
+                foreach (var field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!field.IsNotSerialized) Allow(field.FieldType);
+        }
+
+        // A type's name without the assemblies of its generic arguments.
+        static string Name(string typeName)
+        {
+            return System.Text.RegularExpressions.Regex.Replace(typeName, @", [^\[\]]*", string.Empty);
+        }
+
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            if (!allowed.Contains(Name(typeName))) throw new SerializationException("Unexpected type: " + typeName);
+            return null;
         }
     }
 

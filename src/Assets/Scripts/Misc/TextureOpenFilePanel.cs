@@ -45,7 +45,7 @@ public class CanvasOpenFileImage : MonoBehaviour, UnityEngine.EventSystems.IPoin
 	private IEnumerator OutputRoutine(string url)
 	{
 		Debug.Log("URL: " + url);
-		var loader = new WWW(url);
+		using var loader = new WWW(url);
 		yield return loader;
 		var tex = loader.texture;
 		output.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), Vector2.zero);

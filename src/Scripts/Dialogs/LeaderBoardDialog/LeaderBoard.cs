@@ -32,6 +32,7 @@ public class LeaderBoard : MonoBehaviour
 
     float space = 7;
     int offset;
+    int requests;
     bool waitingForEntries;
     List<LeaderboardEntry> entriesList = new List<LeaderboardEntry>();
 
@@ -143,7 +144,7 @@ public class LeaderBoard : MonoBehaviour
         //set the visibility of the LeaderboardEntries depending on whether they are visible within the view port...
         for (int i = 0; i < entriesList.Count; i++)
         {
-            if (i >= topEntryIndex & i <= topEntryIndex + space)
+            if (i >= topEntryIndex & i <= topEntryIndex + viewPortHalfHeight * 2 / entryHeight)
             {
                 entriesList[i].gameObject.SetActive(true);
             }
@@ -182,12 +183,16 @@ public class LeaderBoard : MonoBehaviour
     void GetEntries()
     {
         waitingForEntries = true;
+        int request = ++requests;
 
         new LeaderboardDataRequest().SetLeaderboardShortCode("HIGH_SCORES.GAME_MODE." + gameMode.ToString() )
                                     .SetEntryCount(numEntries)
                                     .SetOffset(offset)                                    
                                     .Send((LeaderboardDataResponse response) =>
         {
+            //a board shown since this request was sent has its own entries
+            if (request != requests) return;
+
             List<GSData> scoresData = response.BaseData.GetGSDataList("data");
 
             nextButton.interactable = true;

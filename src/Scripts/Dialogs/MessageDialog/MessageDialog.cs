@@ -30,7 +30,7 @@ public class MessageDialog : MonoBehaviour
                 GameManager.instance.enabled = cachedEnabled;
             }
             
-            GetComponent<TweenDialog>().HideDialog();
+            GetComponent<TweenDialog>().HideDialog(hideCallback);
         });
     }
 
@@ -43,6 +43,8 @@ public class MessageDialog : MonoBehaviour
     {
         this.hideCallback = hideCallback;
 
+        bool wasShown = gameObject.activeSelf;
+
         gameObject.SetActive(true);
         
         this.headerText.text = headerText;
@@ -51,7 +53,7 @@ public class MessageDialog : MonoBehaviour
 
         if (GameManager.instance != null)
         {
-            cachedEnabled = GameManager.instance.enabled;
+            if (!wasShown) cachedEnabled = GameManager.instance.enabled;
             GameManager.instance.enabled = false;
         }
 
@@ -63,6 +65,11 @@ public class MessageDialog : MonoBehaviour
         if (callback != null)
         {
             hideCallback = callback;
+        }
+
+        if (GameManager.instance != null)
+        {
+            GameManager.instance.enabled = cachedEnabled;
         }
 
         GetComponent<TweenDialog>().HideDialogDelayed(autoHideDelay, hideCallback);

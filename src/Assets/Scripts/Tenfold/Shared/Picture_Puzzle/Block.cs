@@ -56,6 +56,7 @@ public class Block: MonoBehaviour {
 		}
 		picturesInfoCopy = picturesInfo.ToArray();
 
+        disintegrateParticles.RemoveAll(particle => particle == null);
         if (disintegrateParticles.Count < 4) {
             for (int i = disintegrateParticles.Count; i < 4; i++) {
                 var particle = Instantiate(disintegratePrefab);
