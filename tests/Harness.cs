@@ -111,4 +111,14 @@ static class Game
     }
 
     public static string DataFile(string relative) { return Path.Combine(Host.DataFolder, relative); }
+
+    // What the engine prints (URLs opened, ads shown) while the action runs.
+    public static string Printed(Action act)
+    {
+        var old = Console.Out;
+        var w = new StringWriter();
+        Console.SetOut(w);
+        try { act(); } finally { Console.SetOut(old); }
+        return w.ToString();
+    }
 }

@@ -52,6 +52,10 @@ public class Jobs1to8Tests
             Restart(); // the chosen region is kept: no region selector
             Assert.Null(Host.Find("InitialSettings"));
             Assert.NotNull(Host.Find("EuropeSettings"));
+            System.Environment.SetEnvironmentVariable("CUBEOLOGY_COUNTRY", "AQ"); // in none of the regions
+            Start();
+            Assert.True(Until(() => Shows("LoginToast/DisplayName") != ""), "no login toast");
+            Assert.Equal("EuropeSettings", PlayerPrefs.GetString("CachedGSManager"));
         }
         finally { System.Environment.SetEnvironmentVariable("CUBEOLOGY_COUNTRY", null); }
     }
@@ -204,6 +208,12 @@ public class Jobs1to8Tests
         Assert.Contains(flag, Shows("MessageDialog/InstructionsText"));
         Click("NextButton");
         Assert.Equal("Page 2", Shows("PageNumText"));
+        // The collection's request lost with the connection: the dialog shows the collection kept on the device.
+        Click("FlagsCollectablesDialog/CloseButton");
+        Host.Click(Find("CollectablesButton"));
+        GameSparks.Core.GS.Disconnect();
+        Wait(1);
+        Assert.Equal("Page 1", Shows("PageNumText"));
     }
 
     const string Entry = "LeaderboardEntry(Clone)";
@@ -302,7 +312,7 @@ public class Jobs1to8Tests
         Assert.Equal("Buy flag", Shows("MessageDialog/HeaderText"));
         Assert.DoesNotContain("added", Shows("MessageDialog/InstructionsText"));
         Assert.Empty((JObject)Me()["collectables"]);
-        Click("MessageDialog/CancelButton");
+        Assert.Contains("Advertisement: testPromo", Printed(() => { Click("MessageDialog/CancelButton"); Wait(1); })); // told when it closes
         Click("FlagsCollectablesDialog/CloseButton");
 
         EditMe(me => { me["userName"] = "alice"; me["password"] = "secret"; });
@@ -336,7 +346,27 @@ public class Jobs1to8Tests
                 board["p" + i] = new JObject { ["SCORE"] = 1000 - i, ["whenMs"] = i };
             }
             server["leaderboards"]["HIGH_SCORES.GAME_MODE.StandardGame"] = board;
+            server["players"]["p0"]["userName"] = "rival";
+            server["players"]["p0"]["password"] = "secret";
+            server["players"]["p0"]["achievements"] = new JObject();
         });
+        Click("AchievementsButton");
+        Wait(1);
+        Assert.NotNull(Line("AchIDText: Apprentice Scraps Collector"));
+        Click("AchievementsCloseButton");
+        // Another player, whose next tier is still hidden: its entry shows nothing of the one before.
+        Click("UserDetailsButtonHUD");
+        Click("LoginButton");
+        Type("LoginUserNameInput", "rival");
+        Type("LoginPasswordInput", "secret");
+        Click("SubmitLoginButton");
+        Wait(1);
+        Click("MessageDialog/CancelButton");
+        Assert.True(Until(() => Achievements.AchievementsManager.Instance.achievementsLoaded), "no achievements");
+        Click("AchievementsButton");
+        Wait(1);
+        Assert.Equal(new[] { "Novice Flags Collector", "Novice Scraps Collector", "Ad Free" }, Screen().Where(l => l.Contains("/AchIDText: ")).Select(l => l.Split(": ")[1]));
+        Click("AchievementsCloseButton");
         Click("LeaderboardButton");
         Wait(1);
         var content = Find("ScoresScrollView").transform.Find("Viewport/Content");

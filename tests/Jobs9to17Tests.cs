@@ -30,16 +30,6 @@ public class Jobs9to17Tests
     static long Dye() { return (long)Player()["currency2"]; }
     static long Scraps() { return (long)Player()["currency1"]; }
 
-    // What the engine prints (URLs opened, ads shown) while the action runs.
-    static string Printed(Action act)
-    {
-        var old = Console.Out;
-        var w = new StringWriter();
-        Console.SetOut(w);
-        try { act(); } finally { Console.SetOut(old); }
-        return w.ToString();
-    }
-
     // The game's log from now on (a start clears the handlers).
     static List<string> Log()
     {
@@ -88,7 +78,7 @@ public class Jobs9to17Tests
     {
         Connected();
         Assert.Equal("Watch a video", Game.Shows("RewardedVideoText"));
-        var printed = Printed(() => { Game.Click("RewardedVideoButton"); Game.Wait(1); });
+        var printed = Game.Printed(() => { Game.Click("RewardedVideoButton"); Game.Wait(1); });
         Assert.Contains("Advertisement: rewardedVideo", printed);
         var shown = Game.Line("AwardedDialog/Message");
         Assert.NotNull(shown);
@@ -115,10 +105,10 @@ public class Jobs9to17Tests
         Game.Wait(4);
         Assert.Equal(10, PlayerPrefs.GetInt("SessionCount"));
         Game.Click("DebugToggle");
-        var promo = Printed(() => Game.Click("ShowUnityAdButton"));
+        var promo = Game.Printed(() => Game.Click("ShowUnityAdButton"));
         Assert.Contains("Advertisement: discountRemoveAdsPromo", promo);
         Assert.Equal(0, PlayerPrefs.GetInt("SessionCount"));
-        var video = Printed(() => Game.Click("ShowUnityAdButton"));
+        var video = Game.Printed(() => Game.Click("ShowUnityAdButton"));
         Assert.Contains("Advertisement: video", video);
         Assert.DoesNotContain("Promo", video);
     }
@@ -201,6 +191,20 @@ public class Jobs9to17Tests
         Game.Click("SubmitAccountButton");
         Game.Wait(1);
         Assert.Equal("bert", (string)Player(1)["userName"]);
+        // A name that is taken: the error shows, and the player stays logged in.
+        Game.Type("CreateUserNameInput", "anna");
+        Game.Click("SubmitAccountButton");
+        Game.Wait(1);
+        Assert.Contains("Error creating account", Game.Shows("InstructionsText"));
+        Game.Click("CancelButton");
+        // A wrong password while an account's details are kept: the error shows, and the account stays.
+        Game.Click("LoginButton");
+        Game.Type("LoginUserNameInput", "anna");
+        Game.Type("LoginPasswordInput", "wrong");
+        Game.Click("SubmitLoginButton");
+        Game.Wait(1);
+        Assert.Contains("Error logging in", Game.Shows("InstructionsText"));
+        Assert.Equal("bert", GameSparksManager.instance.player.userName);
     }
 
     [Fact]
@@ -251,7 +255,10 @@ public class Jobs9to17Tests
         Assert.Contains("\"currency2\":10", Game.Shows("Display"));
         Game.Click("ToggleBackgroundButton");
         Assert.Null(Game.Line("DebugCanvas/Background"));
+        var scrollbar = Game.Find("LogScrollbar").GetComponent<Scrollbar>();
+        scrollbar.value = 1; // the log scrolled to its end, cleared, then back to its top
         Game.Click("ClearLogButton");
+        scrollbar.value = 0;
         Assert.Equal("", Game.Shows("Display"));
         Game.Click("DebugToggle");
         Assert.Null(Game.Line("DebugCanvas"));
@@ -325,9 +332,17 @@ public class Jobs9to17Tests
         Game.Click("DownloadButton");
         Game.Wait(1);
         Assert.Equal(expected, ids());
+        Game.Click("ListEntry(Clone)#1"); // the edits made before the download stay out of the new list
+        Assert.Equal(expected, ids());
         Game.Click("LoadButton");
         Game.Wait(1);
         Assert.Equal(edited, ids());
+        // Delete the selected entry, then select another.
+        Game.Click("ListEntry(Clone)#" + edited.Count);
+        Game.Click("ListEntry(Clone)/DeleteButton#" + edited.Count);
+        Game.Click("ListEntry(Clone)#1");
+        Assert.Equal(edited.Take(edited.Count - 1), ids());
+        Assert.Equal(edited[0], Game.Shows("AchIDInput"));
     }
 
     [Fact]
@@ -368,9 +383,9 @@ public class Jobs9to17Tests
     public void Job16_LinksAndSmallBehaviours()
     {
         Connected();
-        Assert.Contains("OpenURL: https://www.facebook.com/solteto", Printed(() => Game.Click("FaceBookButton")));
-        Assert.Contains("id=com.milenia.cubeology" + Environment.NewLine, Printed(() => Game.Click("CubeologyClassicButton")));
-        Assert.Contains("OpenURL: market://details?id=com.milenia.cubeologyflags", Printed(() => Game.Click("RateButton")));
+        Assert.Contains("OpenURL: https://www.facebook.com/solteto", Game.Printed(() => Game.Click("FaceBookButton")));
+        Assert.Contains("id=com.milenia.cubeology" + Environment.NewLine, Game.Printed(() => Game.Click("CubeologyClassicButton")));
+        Assert.Contains("OpenURL: market://details?id=com.milenia.cubeologyflags", Game.Printed(() => Game.Click("RateButton")));
         // The globe turns, the play buttons pulse, the FPS counter shows the frame rate the HUD sets.
         var globe = Game.Find("Globe").transform;
         var angle = globe.rotation;
@@ -431,6 +446,9 @@ public class Jobs9to17Tests
         }
         Assert.Equal(new Vector3(4, 5, 6), PlayerPrefsSerialiser.Load<Vector3>("v"));
         Assert.Equal(Color.red, PlayerPrefsSerialiser.Load("missing", Color.red));
+        // A stored value of another type is refused before it is made.
+        PlayerPrefsSerialiser.Save("v", new List<string> { "flags" });
+        Assert.Throws<System.Runtime.Serialization.SerializationException>(() => PlayerPrefsSerialiser.Load<Vector3>("v"));
     }
 
     [Fact]
@@ -496,6 +514,7 @@ public class Jobs9to17Tests
         CollectableManager.instance.SetAwardChances(180, 25, 75, 200, 2, 8);
         var award = CollectableManager.instance.DoAward();
         Game.Wait(1);
+        Assert.InRange(PlayerPrefs.GetInt("tWin"), 12, 24); // the winning chance grows by half to all of its step
         Assert.True(string.IsNullOrEmpty(award.collectableName));
         Assert.Equal((long)award.scrapsCount, Scraps());
         Assert.Equal((long)award.dyeCount, Dye());
@@ -521,6 +540,7 @@ public class Jobs9to17Tests
         list.Sort(new AchievementComparer());
         Assert.Equal(new[] { "Novice Flags Collector", "Novice Scraps Collector", "Ad Free" }, list.Take(3).Select(a => a.ID));
         Assert.True(list.Skip(3).All(a => a.hidden));
+        Assert.Equal(0, new AchievementComparer().Compare(list[^1], list[^2])); // two hidden ones rank alike
     }
 
     [Fact]
