@@ -67,7 +67,7 @@ public class MessageDialog : MonoBehaviour
             hideCallback = callback;
         }
 
-        if (GameManager.instance != null)
+        if (GameManager.instance != null && gameObject.activeSelf)
         {
             GameManager.instance.enabled = cachedEnabled;
         }
