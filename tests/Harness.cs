@@ -112,6 +112,16 @@ static class Game
 
     public static string DataFile(string relative) { return Path.Combine(Host.DataFolder, relative); }
 
+    // Logs in from the login dialog (its LoginButton showing).
+    public static void LogIn(string userName, string password)
+    {
+        Click("LoginButton");
+        Type("LoginUserNameInput", userName);
+        Type("LoginPasswordInput", password);
+        Click("SubmitLoginButton");
+        Wait(1);
+    }
+
     // What the engine prints (URLs opened, ads shown) while the action runs.
     public static string Printed(Action act)
     {

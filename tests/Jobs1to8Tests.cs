@@ -317,11 +317,7 @@ public class Jobs1to8Tests
 
         EditMe(me => { me["userName"] = "alice"; me["password"] = "secret"; });
         Click("UserDetailsButtonHUD");
-        Click("LoginButton");
-        Type("LoginUserNameInput", "alice");
-        Type("LoginPasswordInput", "wrong");
-        Click("SubmitLoginButton");
-        Wait(1);
+        LogIn("alice", "wrong");
         Assert.Contains("Error logging in", Shows("MessageDialog/InstructionsText"));
         Assert.Contains("UNRECOGNISED", Shows("MessageDialog/InstructionsText"));
     }
@@ -356,11 +352,7 @@ public class Jobs1to8Tests
         Click("AchievementsCloseButton");
         // Another player, whose next tier is still hidden: its entry shows nothing of the one before.
         Click("UserDetailsButtonHUD");
-        Click("LoginButton");
-        Type("LoginUserNameInput", "rival");
-        Type("LoginPasswordInput", "secret");
-        Click("SubmitLoginButton");
-        Wait(1);
+        LogIn("rival", "secret");
         Click("MessageDialog/CancelButton");
         Assert.True(Until(() => Achievements.AchievementsManager.Instance.achievementsLoaded), "no achievements");
         Click("AchievementsButton");

@@ -170,11 +170,7 @@ public class Jobs9to17Tests
         Game.Click("CancelButton");
         // Log in with it from the dialog.
         Game.Click("UserDetailsButtonHUD");
-        Game.Click("LoginButton");
-        Game.Type("LoginUserNameInput", "anna");
-        Game.Type("LoginPasswordInput", "secret123");
-        Game.Click("SubmitLoginButton");
-        Game.Wait(1);
+        Game.LogIn("anna", "secret123");
         Assert.Equal("Login Successful!", Game.Shows("InstructionsText"));
         // The next start logs in with the saved account: its name in the toast and the details.
         Game.Restart();
@@ -198,11 +194,7 @@ public class Jobs9to17Tests
         Assert.Contains("Error creating account", Game.Shows("InstructionsText"));
         Game.Click("CancelButton");
         // A wrong password while an account's details are kept: the error shows, and the account stays.
-        Game.Click("LoginButton");
-        Game.Type("LoginUserNameInput", "anna");
-        Game.Type("LoginPasswordInput", "wrong");
-        Game.Click("SubmitLoginButton");
-        Game.Wait(1);
+        Game.LogIn("anna", "wrong");
         Assert.Contains("Error logging in", Game.Shows("InstructionsText"));
         Assert.Equal("bert", GameSparksManager.instance.player.userName);
     }
