@@ -25,19 +25,19 @@ public class CanvasOpenFileImage : MonoBehaviour, UnityEngine.EventSystems.IPoin
 
 	void Start()
 	{
-		var p = GetComponent<Button>();
-		p.onClick.AddListener(OnClick);
+		var button = GetComponent<Button>();
+		button.onClick.AddListener(OnClick);
 
 	}
 
 	void OnClick()
 	{
-		var path = SFB.StandaloneFileBrowser.OpenFilePanel(Title, Directory, Extension, Multiselect);
+		var paths = SFB.StandaloneFileBrowser.OpenFilePanel(Title, Directory, Extension, Multiselect);
 
 		// Must be Multiselect is false
-		if (path.Length > 0)
+		if (paths.Length > 0)
 		{
-			StartCoroutine(OutputRoutine(new System.Uri(path[0]).AbsoluteUri));
+			StartCoroutine(OutputRoutine(new System.Uri(paths[0]).AbsoluteUri));
 		}
 
 	}
