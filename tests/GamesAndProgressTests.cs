@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using static Game;
 
-public class Jobs1to8Tests
+public class GamesAndProgressTests
 {
     static JObject Server() { return JObject.Parse(File.ReadAllText(DataFile("GameSparks/state.json"))); }
     static JObject Me() { return (JObject)((JObject)Server()["players"]).Properties().First().Value; }
@@ -37,7 +37,7 @@ public class Jobs1to8Tests
     }
 
     [Fact]
-    public void Job1_StartChoosesTheRegionThenConnectsAndWelcomesThePlayer()
+    public void StartChoosesTheRegionThenConnectsAndWelcomesThePlayer()
     {
         System.Environment.SetEnvironmentVariable("CUBEOLOGY_COUNTRY", "DE");
         try
@@ -68,7 +68,7 @@ public class Jobs1to8Tests
     static int Num(string shown) { return int.Parse(shown.Substring(shown.LastIndexOf(' ') + 1)); }
 
     [Fact]
-    public void Job2_StandardGamePlayedToItsEndPostsTheScoreAndGrantsTheAward()
+    public void StandardGamePlayedToItsEndPostsTheScoreAndGrantsTheAward()
     {
         Start();
         PlayerPrefs.SetInt("tWin", 100); // the flag award is due at the end of the next game
@@ -96,7 +96,7 @@ public class Jobs1to8Tests
     }
 
     [Fact]
-    public void Job3_BuilderGameAddsCubesEachRoundScoresTheRoundAndEndsWhenFull()
+    public void BuilderGameAddsCubesEachRoundScoresTheRoundAndEndsWhenFull()
     {
         Connected();
         StartGame("BuilderGameButton");
@@ -116,7 +116,7 @@ public class Jobs1to8Tests
     }
 
     [Fact]
-    public void Rules_BuilderRoundWithNoPairLeftEndsAtOnce()
+    public void BuilderRoundWithNoPairLeftEndsAtOnce()
     {
         Connected();
         StartGame("BuilderGameButton");
@@ -131,7 +131,7 @@ public class Jobs1to8Tests
     static int Tile(string cube) { return Find(cube).GetComponent<Cube>().imageInfo.tileNumber; }
 
     [Fact]
-    public void Job4_MatchItOnlyTheCubeToMatchCanBePicked()
+    public void MatchItOnlyTheCubeToMatchCanBePicked()
     {
         Connected();
         StartGame("MatchItGameButton");
@@ -157,7 +157,7 @@ public class Jobs1to8Tests
     }
 
     [Fact]
-    public void Job5_NameThatFlagRightAnswerScoresAndPaysScraps()
+    public void NameThatFlagRightAnswerScoresAndPaysScraps()
     {
         Connected();
         Click("MiniGameButton");
@@ -185,7 +185,7 @@ public class Jobs1to8Tests
     }
 
     [Fact]
-    public void Job6_BuyingAFlagTakesItsCostAndAddsIt()
+    public void BuyingAFlagTakesItsCostAndAddsIt()
     {
         Connected();
         Cheat("AddScrapsButton", "AddDyeButton");
@@ -219,7 +219,7 @@ public class Jobs1to8Tests
     const string Entry = "LeaderboardEntry(Clone)";
 
     [Fact]
-    public void Job7_LeaderboardShowsTheOwnEntryAfterAPostedScore()
+    public void LeaderboardShowsTheOwnEntryAfterAPostedScore()
     {
         Connected();
         Click("MiniGameButton");
@@ -242,7 +242,7 @@ public class Jobs1to8Tests
     }
 
     [Fact]
-    public void Job8_AchievementsShowProgressFromScraps()
+    public void AchievementsShowProgressFromScraps()
     {
         Connected();
         Click("MiniGameButton");
@@ -269,7 +269,7 @@ public class Jobs1to8Tests
     }
 
     [Fact]
-    public void Rules_WrongPairPenaltyComboAndCollectedFlagBonus()
+    public void WrongPairPenaltyComboAndCollectedFlagBonus()
     {
         Connected();
         EditMe(me =>
@@ -301,7 +301,7 @@ public class Jobs1to8Tests
     }
 
     [Fact]
-    public void Rules_NotEnoughCurrencyAndAWrongPassword()
+    public void NotEnoughCurrencyAndAWrongPassword()
     {
         Connected();
         Click("CollectablesButton");
@@ -323,7 +323,7 @@ public class Jobs1to8Tests
     }
 
     [Fact]
-    public void Rules_AchievementStepsLeaderboardNextPageAndTheTimedAnswer()
+    public void AchievementStepsLeaderboardNextPageAndTheTimedAnswer()
     {
         Connected();
         Cheat("Update Ach Button", "Update Ach Button"); // 450 scraps twice: past the 500 steps

@@ -9,7 +9,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class Jobs9to17Tests
+public class RewardsAccountsAndToolsTests
 {
     // The first player's record in the game server stand-in's state file.
     static JObject Player(int index = 0)
@@ -45,7 +45,7 @@ public class Jobs9to17Tests
     }
 
     [Fact]
-    public void Job09_DailyRewardGrantsDyeOnTheNextDayWithLevelRising()
+    public void DailyRewardGrantsDyeOnTheNextDayWithLevelRising()
     {
         Connected();
         Assert.Equal(0L, Dye());
@@ -74,7 +74,7 @@ public class Jobs9to17Tests
     }
 
     [Fact]
-    public void Job10_RewardedVideoPaysScrapsOrDyeThenWaitsFifteenMinutes()
+    public void RewardedVideoPaysScrapsOrDyeThenWaitsFifteenMinutes()
     {
         Connected();
         Assert.Equal("Watch a video", Game.Shows("RewardedVideoText"));
@@ -96,7 +96,7 @@ public class Jobs9to17Tests
     }
 
     [Fact]
-    public void Job11_DiscountPromoAfterTenSessionsThenVideoAds()
+    public void DiscountPromoAfterTenSessionsThenVideoAds()
     {
         Connected();
         PlayerPrefs.SetInt("SessionCount", 9);
@@ -114,7 +114,7 @@ public class Jobs9to17Tests
     }
 
     [Fact]
-    public void Job11_AdsBetweenGamesEveryTwoAndAHalfMinutesUnlessAdFree()
+    public void AdsBetweenGamesEveryTwoAndAHalfMinutesUnlessAdFree()
     {
         Connected();
         var log = Log();
@@ -150,7 +150,7 @@ public class Jobs9to17Tests
     }
 
     [Fact]
-    public void Job12_CreateAccountLogInAndUserDetails()
+    public void CreateAccountLogInAndUserDetails()
     {
         Connected();
         Game.Click("UserDetailsButtonHUD");
@@ -200,7 +200,7 @@ public class Jobs9to17Tests
     }
 
     [Fact]
-    public void Job13_SettingsSoundRegionAndLanguage()
+    public void SettingsSoundRegionAndLanguage()
     {
         Connected();
         var sound = GameObject.Find("SoundManager").GetComponent<AudioSource>();
@@ -232,7 +232,7 @@ public class Jobs9to17Tests
     }
 
     [Fact]
-    public void Job14_CheatCurrencyAndDebugLog()
+    public void CheatCurrencyAndDebugLog()
     {
         Connected();
         Assert.Null(Game.Line("DebugCanvas"));
@@ -257,7 +257,7 @@ public class Jobs9to17Tests
     }
 
     [Fact]
-    public void Job13_LanguageSwitchRefreshesTextsAndCancelRestores()
+    public void LanguageSwitchRefreshesTextsAndCancelRestores()
     {
         Connected();
         try
@@ -281,7 +281,7 @@ public class Jobs9to17Tests
     }
 
     [Fact]
-    public void Job15_LauncherAchievementMetadataEditor()
+    public void LauncherAchievementMetadataEditor()
     {
         Connected("Launcher");
         var expected = JArray.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "GameSparksServer", "achievements.json"))).Select(a => (string)a["achID"]).ToList();
@@ -338,7 +338,7 @@ public class Jobs9to17Tests
     }
 
     [Fact]
-    public void Job15_LauncherUploadOpenImageAndCountryNames()
+    public void LauncherUploadOpenImageAndCountryNames()
     {
         Connected("Launcher");
         var png = Game.DataFile("pixel.png");
@@ -364,15 +364,15 @@ public class Jobs9to17Tests
         finally { Host.FileDialog = null; }
         Game.Click("CountryNamesButton");
         Func<string, string[]> names = lang => File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources", "CountryNames", lang + ".txt")).Where(n => n.Length > 0).ToArray();
-        var lang = Game.Find("CountryNameLocalMaker").GetComponent<CountryNameLocalMaker>();
-        var other = names((string)typeof(CountryNameLocalMaker).GetField("countryName", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(lang));
+        var localeMaker = Game.Find("CountryNameLocalMaker").GetComponent<CountryNameLocalMaker>();
+        var other = names((string)typeof(CountryNameLocalMaker).GetField("countryName", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(localeMaker));
         var lines = log.Last().Split('\n', StringSplitOptions.RemoveEmptyEntries);
         Assert.Equal(other.Length, lines.Length);
         Assert.Equal("\"Country_" + names("English")[5] + "\":\"" + other[5] + "\",", lines[5]);
     }
 
     [Fact]
-    public void Job16_LinksAndSmallBehaviours()
+    public void LinksAndSmallBehaviours()
     {
         Connected();
         Assert.Contains("OpenURL: https://www.facebook.com/solteto", Game.Printed(() => Game.Click("FaceBookButton")));
@@ -418,7 +418,7 @@ public class Jobs9to17Tests
     }
 
     [Fact]
-    public void Job17_PlayerPrefsSerialiserKeepsObjectsAndUnityValues()
+    public void PlayerPrefsSerialiserKeepsObjectsAndUnityValues()
     {
         Game.Start();
         var saved = new Saved { name = "flags", scores = new List<int> { 3, 1 }, position = new Vector3(1, 2, 3), rotation = Quaternion.Euler(0, 90, 0), tint = new Color(0.1f, 0.2f, 0.3f, 0.4f) };
@@ -444,7 +444,7 @@ public class Jobs9to17Tests
     }
 
     [Fact]
-    public void Rules_NewAccountPasswordChecks()
+    public void NewAccountPasswordChecks()
     {
         Connected();
         Game.Click("UserDetailsButtonHUD");
@@ -460,7 +460,7 @@ public class Jobs9to17Tests
     }
 
     [Fact]
-    public void Rules_MissingDownloadables()
+    public void MissingDownloadables()
     {
         Connected();
         var log = Log();
@@ -474,7 +474,7 @@ public class Jobs9to17Tests
     }
 
     [Fact]
-    public void Rules_CollectableCostsBonusesAndAwardChances()
+    public void CollectableCostsBonusesAndAwardChances()
     {
         Connected();
         EditPlayer(p => p["collectables"]["France"] = new JObject { ["qty"] = 3, ["date"] = 0 });
@@ -514,7 +514,7 @@ public class Jobs9to17Tests
     }
 
     [Fact]
-    public void Rules_CollectorTiersAndAchievementOrder()
+    public void CollectorTiersAndAchievementOrder()
     {
         Connected();
         EditPlayer(p => p["achievements"]["Novice Flags Collector"] = new JObject { ["progress"] = 5, ["dateCompleted"] = 1, ["hidden"] = 0 });
@@ -536,7 +536,7 @@ public class Jobs9to17Tests
     }
 
     [Fact]
-    public void Rules_LookupsDatesAndTimeScores()
+    public void LookupsDatesAndTimeScores()
     {
         Assert.Equal("Settings", Milenia.Localization.LocalizationManager.GetLocalizedValue("MainMenuSettings"));
         Assert.Equal("Localized text not found", Milenia.Localization.LocalizationManager.GetLocalizedValue("NoSuchKey"));
