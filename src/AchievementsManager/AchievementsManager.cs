@@ -91,9 +91,9 @@ namespace Achievements{
             banner.Show(achID);
         }
 
-        void AchCompletedMessageHandler(ScriptMessage_ACH_COMPLETED _message)
+        void AchCompletedMessageHandler(ScriptMessage_ACH_COMPLETED message)
         {
-            string achID = _message.Data.GetString("achievementID");
+            string achID = message.Data.GetString("achievementID");
             Debug.Log("Achievement completed: " + achID);
             Add(achID);
             ///////////////////////////// Set date of achievement completion.
@@ -101,7 +101,7 @@ namespace Achievements{
 
             ///////////////////////////// Unhide next achievement if exists
             string nextAch = GetAchievement(achID).nextAchID;
-            int nextAchProgress = _message.Data.GetInt("isSequence") > 0 ? GetAchievement(achID).steps : 0;
+            int nextAchProgress = message.Data.GetInt("isSequence") > 0 ? GetAchievement(achID).steps : 0;
             if(!string.IsNullOrEmpty(nextAch))
             {
                 new LogEventRequest_UPDATE_ACH_PROGRESS()

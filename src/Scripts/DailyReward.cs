@@ -98,7 +98,7 @@ public class DailyReward : Singleton< DailyReward >
 
     bool IsReady()
     {
-        var reads = PlayerPrefsSerialiser.Load("100634", DateTime.Today.AddDays(-7).ToBinary());
+        var savedDate = PlayerPrefsSerialiser.Load("100634", DateTime.Today.AddDays(-7).ToBinary());
 
         if (GameSparksManager.instance.player.newPlayer)
         {
@@ -107,7 +107,7 @@ public class DailyReward : Singleton< DailyReward >
             return false;
         }
 
-        var date = DateTime.FromBinary(reads);
+        var date = DateTime.FromBinary(savedDate);
 
         var datedif = (DateTime.Today).Subtract(date);
 

@@ -17,9 +17,9 @@ public class FaceBookButton : MonoBehaviour
 
     private bool checkPackageAppIsPresent(string package)
     {
-        AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");
-        AndroidJavaObject packageManager = ca.Call<AndroidJavaObject>("getPackageManager");
+        AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+        AndroidJavaObject packageManager = currentActivity.Call<AndroidJavaObject>("getPackageManager");
 
         AndroidJavaObject apps = packageManager.Call<AndroidJavaObject>("getInstalledPackages", 0);
         int size = apps.Call<int>("size");
@@ -29,9 +29,9 @@ public class FaceBookButton : MonoBehaviour
 
             AndroidJavaObject app = apps.Call<AndroidJavaObject>("get", i);
 
-            String packg = app.Get<String>("packageName");
+            String packageName = app.Get<String>("packageName");
 
-            if (packg.CompareTo(package) == 0)
+            if (packageName.CompareTo(package) == 0)
             {
                 return true;
             }

@@ -205,16 +205,13 @@ public class HUD : MonoBehaviour
 
         GoTweenConfig goTweenConfig = new GoTweenConfig().scale(1f).setEaseType(GoEaseType.BackOut);
 
-        var go = new GoTween(timeUpText.transform, 0.75f, goTweenConfig);
-
-        Go.addTween(go);
+        Go.addTween(new GoTween(timeUpText.transform, 0.75f, goTweenConfig));
     }
 
     public void HideTimeUpText()
     {
         GoTweenConfig goTweenConfig = new GoTweenConfig().scale(0).setEaseType(GoEaseType.CubicIn);
-        var go = new GoTween(timeUpText.transform, 0.35f, goTweenConfig, result => timeUpText.SetActive(false));
-        Go.addTween(go);
+        Go.addTween(new GoTween(timeUpText.transform, 0.35f, goTweenConfig, result => timeUpText.SetActive(false)));
     }
 
     public void ShowPlayAgainButton()

@@ -12,7 +12,7 @@ public class AdManager : Singleton<AdManager>
     }
 
     private static string bannerID = "YOUR_ADMOB_BANNER_UNIT_ID";
-    private static string interstitialD = "YOUR_ADMOB_INTERSTITIAL_UNIT_ID";
+    private static string interstitialID = "YOUR_ADMOB_INTERSTITIAL_UNIT_ID";
 
 
     public static BannerView bannerView;
@@ -69,7 +69,7 @@ public class AdManager : Singleton<AdManager>
     {
         if (adsDisabled) { return; }
 
-        interstitial = new InterstitialAd(interstitialD);
+        interstitial = new InterstitialAd(interstitialID);
         interstitial.OnAdFailedToLoad += OnAdFailedToLoad;
 
         AdRequest request = new AdRequest.Builder().Build();

@@ -7,7 +7,7 @@ public class MyAdManager : AdManager
 {
     private static int adCount;
     private static float nextInterstitialTime;
-	private const float addDelay = 150f;
+	private const float adDelay = 150f;
 	private float nextCheck;
 
     protected override void Awake()
@@ -42,7 +42,7 @@ public class MyAdManager : AdManager
 
 	public static void ResetNextAdTime()
 	{
-		nextInterstitialTime = Time.time + addDelay;
+		nextInterstitialTime = Time.time + adDelay;
 	}
 
 	public static void VideoReward(object sender, Reward args)
@@ -101,7 +101,7 @@ public class MyAdManager : AdManager
 		if (interstitialReady)
 		{
 			adCount++;
-			nextInterstitialTime = Time.time + addDelay;
+			nextInterstitialTime = Time.time + adDelay;
 			MyAdManager.DisplayInterstitial((result) =>
 			{
 				JacobGames.SuperInvoke.SuperInvoke.Run(1f, () =>
@@ -135,7 +135,7 @@ public class MyAdManager : AdManager
 		if (Advertisement.IsReady("video"))
 		{
 			adCount++;
-			nextInterstitialTime = Time.time + addDelay;
+			nextInterstitialTime = Time.time + adDelay;
 			ShowVideoAd(false, (result) =>
 			{
 				JacobGames.SuperInvoke.SuperInvoke.Run(1f, () =>

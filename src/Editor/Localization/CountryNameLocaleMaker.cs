@@ -13,15 +13,15 @@ public class CountryNameLocalMaker : MonoBehaviour
 
         TextAsset newLanguageTextAssetData = Resources.Load<TextAsset>("CountryNames/" + countryName);
 
-        string[] myData = textAssetData.text.Split(new string[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+        string[] englishNames = textAssetData.text.Split(new string[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
 
-        string[] otherData = newLanguageTextAssetData.text.Split(new string[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+        string[] otherNames = newLanguageTextAssetData.text.Split(new string[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
 
         StringBuilder builder = new StringBuilder();
 
-        for (int i = 0; i < otherData.Length && i < myData.Length; i++)
+        for (int i = 0; i < otherNames.Length && i < englishNames.Length; i++)
         {
-            builder.Append("\"Country_").Append(myData[i]).Append("\":\"").Append(otherData[i]).Append("\",\n");
+            builder.Append("\"Country_").Append(englishNames[i]).Append("\":\"").Append(otherNames[i]).Append("\",\n");
         }
 
         Debug.Log(builder.ToString());

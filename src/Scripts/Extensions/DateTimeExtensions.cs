@@ -10,8 +10,6 @@ public static class DateTimeExtensions
     {
         CultureInfo cul = CultureInfo.CurrentCulture;
 
-        int weekNumber = cul.Calendar.GetWeekOfYear(date, cul.DateTimeFormat.CalendarWeekRule, cul.DateTimeFormat.FirstDayOfWeek);
-
-        return weekNumber;
+        return cul.Calendar.GetWeekOfYear(date, cul.DateTimeFormat.CalendarWeekRule, cul.DateTimeFormat.FirstDayOfWeek);
     }
 }

@@ -315,7 +315,7 @@ namespace Milenia.GameSparks {
             new GetDownloadableRequest ()
             .SetShortCode (shortCode)
             .Send ((response) => {
-                StartCoroutine (_downloadText2 (response.Url, callback));
+                StartCoroutine (_downloadTextFromUrl (response.Url, callback));
             }, (errResponse) => {
                 Debug.Log (shortCode + " - " + errResponse.JSONString);
                 callback (string.Empty);
@@ -323,7 +323,7 @@ namespace Milenia.GameSparks {
 
         }
 
-        public IEnumerator _downloadText2 (string downloadUrl, System.Action<string> callback) {
+        public IEnumerator _downloadTextFromUrl (string downloadUrl, System.Action<string> callback) {
             using WWW www = new WWW (downloadUrl);
             yield return www;
 

@@ -29,8 +29,7 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName, object value)
         {
             var r = Engine.Call(this, methodName, value) as IEnumerator;
-            var c = StartCoroutine(r);
-            return c;
+            return StartCoroutine(r);
         }
         public void StopCoroutine(Coroutine routine) { routine?.Stop(); }
         public void StopAllCoroutines() { foreach (var c in coroutines.ToArray()) c.Stop(); }

@@ -206,9 +206,7 @@ public class CollectableManager : MonoBehaviour {
 		int dMin = (int) (min * multiplier);
 		int dMax = (int) (max * multiplier);
 
-		int dye = UnityEngine.Random.Range(dMin, dMax + 1);
-
-		return dye;
+		return UnityEngine.Random.Range(dMin, dMax + 1);
 	}
 
 	void DoDyeAward(Award award)
@@ -231,9 +229,7 @@ public class CollectableManager : MonoBehaviour {
 		int dMin = (int) (min * multiplier);
 		int dMax = (int) (max * multiplier);
 
-		int dye = UnityEngine.Random.Range(dMin, dMax + 1);
-
-		return dye;
+		return UnityEngine.Random.Range(dMin, dMax + 1);
 	}
 
 	public void PostFlagsCount(int count)

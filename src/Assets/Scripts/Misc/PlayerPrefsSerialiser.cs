@@ -61,8 +61,7 @@ namespace Milenia
             var b64 = PlayerPrefs.GetString(prefKey);
             var ms = new MemoryStream(Convert.FromBase64String(b64));
             bf.Binder = new TypeBinder(typeof(T));
-            var oret = (T)bf.Deserialize(ms);
-            return oret;
+            return (T)bf.Deserialize(ms);
         }
 
         public static void SaveToBinaryFile(string fileName, object serializableObject)
@@ -85,8 +84,7 @@ namespace Milenia
             }
             var ms = new MemoryStream(bytes, false);
             bf.Binder = new TypeBinder(typeof(T));
-            var oret = (T)bf.Deserialize(ms);
-            return oret;
+            return (T)bf.Deserialize(ms);
         }
     }
 

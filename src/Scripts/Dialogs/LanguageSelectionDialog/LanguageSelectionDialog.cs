@@ -55,21 +55,21 @@ public class LanguageSelectionDialog : MonoBehaviour
         foreach (var filename in results)
         {
             Toggle toggle;
-            var text = Path.GetFileNameWithoutExtension(filename);
-            Debug.Log(text);
-            if (!instance.toggles.ContainsKey(text))
+            var language = Path.GetFileNameWithoutExtension(filename);
+            Debug.Log(language);
+            if (!instance.toggles.ContainsKey(language))
             {
                 bool added = false;
                 foreach (Toggle prefab in instance.togglePrefabs)
                 {
-                    if (prefab.name == text)
+                    if (prefab.name == language)
                     {
-                        toggle = Instantiate(prefab) as Toggle;
+                        toggle = Instantiate(prefab);
                     
-                        toggle.name = text;
+                        toggle.name = language;
                         toggle.transform.SetParent(instance.togglePanel.transform, false);
                         toggle.group = instance.toggles["English"].group;
-                        instance.toggles.Add(text, toggle.GetComponent<Toggle>());
+                        instance.toggles.Add(language, toggle.GetComponent<Toggle>());
 
                         added = true;
                         break;
@@ -79,14 +79,14 @@ public class LanguageSelectionDialog : MonoBehaviour
                 if (added)
                     continue;
 
-                toggle = Instantiate(instance.togglePrefabs[0]) as Toggle;
+                toggle = Instantiate(instance.togglePrefabs[0]);
                 
-                toggle.name = text;
-                toggle.GetComponentInChildren<LocalizedText>().key = "LanguageDialogToggle" + text;
+                toggle.name = language;
+                toggle.GetComponentInChildren<LocalizedText>().key = "LanguageDialogToggle" + language;
                 toggle.transform.FindAnyChild<Image>("Flag").sprite = instance.unknownFlag;
                 toggle.transform.SetParent(instance.togglePanel.transform, false);                
                 toggle.group = instance.toggles["English"].group;
-                instance.toggles.Add(text, toggle.GetComponent<Toggle>());
+                instance.toggles.Add(language, toggle.GetComponent<Toggle>());
             }
         }
     }

@@ -23,9 +23,7 @@ public class BuilderGameBlock : Block
 
         for(int i = 0; i < this.transform.childCount; i++)
         {
-            Cube cube = this.transform.GetChild(i).GetComponent<Cube>();
-
-            this.cubes.Add(cube);
+            this.cubes.Add(this.transform.GetChild(i).GetComponent<Cube>());
         }
     }
 

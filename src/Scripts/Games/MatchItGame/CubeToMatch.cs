@@ -21,9 +21,7 @@ public class CubeToMatch : MonoBehaviour
 
         Texture2D texture = TextureBuilder.GetTile(tileNumber);
 
-        Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
-
-        image.sprite = sprite;
+        image.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
     }
 
     public void SetPicture(ImageInfo imageInfo)
